@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SpawnBlocksEvent : GameLogicEvent {
+	public SpawnBlocksEvent() {
+	}
+
+    public override void Run() {
+
+    }
+}
