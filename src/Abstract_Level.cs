@@ -2,67 +2,6 @@ using UnityEngine;
 using LitJson;
 
 /// <summary>
-/// Each name is turned into a resource path "Prefabs/Enemies/&lt;name&gt;" by CustomLevel, so a
-/// member must match a prefab file name exactly; renaming one breaks loading for every level that
-/// uses it.
-/// </summary>
-public enum EnemyPrefab
-{
-	AlphaPigBlue,
-	AlphaPigGold,
-	AlphaPigGreen,
-	AlphaPigRed,
-	BigZombie,
-	BigZombieBlue,
-	BigZombieGreen,
-	BigZombieRed,
-	BigZombieBlack,
-	BigZombieOrange,
-	HugeZombieRed,
-	IceCreamTruck,
-	MachineAngel,
-	MachineAngelWingless,
-	MachineBowSun,
-	MachineBowTP,
-	MachineBowWaterfall,
-	MermaidBlue,
-	MermaidGreen,
-	MermaidRed,
-	MermaidYellow,
-	PopsicleTruck,
-	SpiderBat,
-	Spiderdude,
-	Spiderman,
-	SpidermanBlack,
-	BigZombieGold,
-	Sleepy,
-	Dopey,
-	Bashful,
-	Grumpy,
-	Sneezy,
-	Doc,
-	Happy,
-	BaryTallGreen,
-	BaryWideGreen,
-	FisheyeWhiteYellow,
-	GlobberGreen,
-	GrumperPurple
-}
-
-/// <summary>
-/// CustomLevel copies these names into enemyString through ToString, so they must keep the exact
-/// spelling and case the sound lookup expects.
-/// </summary>
-public enum EnemyAudio
-{
-	zombie,
-	spiderman,
-	mermaid,
-	alphaPig,
-	spiderBat
-}
-
-/// <summary>
 /// Saved custom level. Placement, difficulty and unlock rule are set only at construction, while
 /// UpdateCustomLevelData rewrites the gameplay fields.
 /// </summary>

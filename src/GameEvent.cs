@@ -29,7 +29,7 @@ public abstract class GameEvent
 
     // Outside the tutorial _tutBoardBehavior stays null. SwipeToEmptyEvent relies on that to skip
     // tutorial steps.
-    if (StaticVariables.currentLevel == Level.Tutorial)
+    if (StaticVariables.currentLevel == LevelSelectionScript.Levels.Tutorial)
     {
       this._tutBoardBehavior = this._gameController.GetComponent<TutBoardBehavior>();
     }

@@ -262,7 +262,7 @@ public class GamePlayScript : MonoBehaviour {
 						nextCustomLevel = StaticVariables.customLevels[StaticVariables.customLevels.IndexOf(StaticVariables.currentCustomLevel)+1];
 					}
 				} else {
-					List<CustomLevelData> nextLevels = StaticVariables.customLevels.FindAll(x => x.appearsBefore == StaticVariables.currentLevel);
+					List<CustomLevelData> nextLevels = StaticVariables.customLevels.FindAll(x => (int)x.appearsBefore == (int)StaticVariables.currentLevel);
 					LevelScriptableObject.SortLevels(ref nextLevels);
 					// A main level followed by custom levels unlocks the first of them in sorted
 					// order. Otherwise it unlocks the next main level by enum value.
@@ -314,7 +314,7 @@ public class GamePlayScript : MonoBehaviour {
 
 		if (!endOfLevelSaved) {
 
-			List<CustomLevelData> nextLevels = StaticVariables.customLevels.FindAll(x => x.appearsBefore == StaticVariables.currentLevel);
+			List<CustomLevelData> nextLevels = StaticVariables.customLevels.FindAll(x => (int)x.appearsBefore == (int)StaticVariables.currentLevel);
 			LevelScriptableObject.SortLevels(ref nextLevels);
 			if (nextLevels.Count > 0) {
 				StaticVariables.customLevels[StaticVariables.customLevels.IndexOf(nextLevels[0])].isLevelUnlocked = true;

@@ -383,7 +383,7 @@ public class LevelGenerationConstants {
 						|| prefabType == EnemyPrefabType.NormalOrMiniboss) {
 						addEnemy = true;
 					}
-				} else if (bossProgression == StaticVariables.BossCurve.JustBeadNormal	// spawn normal prefab in the list
+				} else if (bossProgression == StaticVariables.BossCurve.JustBeatBoss	// spawn normal prefab in the list
 							|| bossProgression == StaticVariables.BossCurve.JustBeadMiniBoss) {
 					if (prefabType == EnemyPrefabType.NormalEnemy) {
 						addEnemy = true;

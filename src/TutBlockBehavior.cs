@@ -117,4 +117,9 @@ public class TutBlockBehavior : TopLevelBlock
             }
         }
     }
+
+    public override System.Collections.IEnumerator OnMatch()
+    {
+        yield break;
+    }
 }

@@ -1,0 +1,118 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using static StaticVariables;
+
+// The clearing half of the board: matched blocks are cleared, their limbs thrown at the enemy as damage and
+// combos, power-ups in a match do their effect, and the cleared count feeds the refill.
+public partial class BoardBehavior
+{
+    protected virtual void Update()
+    {
+        // Two clicks on neighbouring blocks move them as a swipe from the first towards the second does.
+        if (TopLevelBlock.select != null && TopLevelBlock.moveTo != null)
+        {
+            Vector2 from = TopLevelBlock.select.GetComponent<TopLevelBlock>().boardPosn;
+            Vector2 to = TopLevelBlock.moveTo.GetComponent<TopLevelBlock>().boardPosn;
+            SwipeManager.SwipeDirection dir = to.x > from.x ? SwipeManager.SwipeDirection.Right
+                : to.x < from.x ? SwipeManager.SwipeDirection.Left
+                : to.y > from.y ? SwipeManager.SwipeDirection.Up : SwipeManager.SwipeDirection.Down;
+            TopLevelBlock.moveTo = null;
+            GlobalQueue.Enqueue(new SwipeEvent(dir, from), GlobalQueue.gameLogicQueue);
+        }
+    }
+
+    /// <summary>
+    /// Clears every match in CheckBoardMatchEvent.clearMatchList: each match is one combo, its blocks' limbs
+    /// hit the enemy; then the blocks that power-ups added go too, and gravity brings the next check.
+    /// </summary>
+    protected virtual IEnumerator ClearMatch()
+    {
+        GameLogicEvent.isClearingMatches = true;
+        List<List<TopLevelBlock>> matches = CheckBoardMatchEvent.clearMatchList;
+
+        lak = GameObject.Find("LAK");
+        lakBehavior = lak != null ? lak.GetComponent<LakBehavior>() : null;
+        if (lakBehavior != null)
+        {
+            ClearMatchLakAnimation();
+        }
+
+        // Power-ups in a match do their effect once this game logic step is over.
+        foreach (List<TopLevelBlock> match in matches)
+            foreach (TopLevelBlock block in match)
+                new CheckForPowerupEvent(block).Run();
+
+        int blocksCleared = 0;
+        foreach (List<TopLevelBlock> match in matches)
+        {
+            numMatchesClearing++;
+            GamePlayScript.numTotalMatches++;
+            foreach (TopLevelBlock block in match)
+            {
+                battleController.lastCombo.Add(block.GetComponent<LimbBehavior>().limb);
+                ClearBlock(block);
+            }
+            blocksCleared += match.Count;
+
+            int damage = battleController.OnMatch();
+            if (battleController.comboNameString != string.Empty)
+            {
+                GlobalQueue.Enqueue(new SoundEvent("ComboFX"), GlobalQueue.soundQueue);
+                gameObject.GetComponent<SpawnThrownLimb>().ThrowComboAcrossScreen(battleController.comboNameString);
+            }
+            else
+            {
+                GlobalQueue.Enqueue(new SoundEvent("MatchFX"), GlobalQueue.soundQueue);
+            }
+            StartCoroutine(PlayVOSoundMatch(match.Count));
+
+            List<LimbType> thrown = new List<LimbType>(ClearMatchesEvent.throwLimbList);
+            ClearMatchesEvent.throwLimbList.Clear();
+            isThrowingLimbs = true;
+            yield return StartCoroutine(ThrowLimbs(thrown, damage / (float)thrown.Count));
+            isThrowingLimbs = false;
+        }
+
+        foreach (TopLevelBlock block in addToClearMatchList)
+        {
+            if (block != null && !block.isBeingCleared)
+            {
+                ClearBlock(block);
+                blocksCleared++;
+            }
+        }
+        addToClearMatchList.Clear();
+
+        spawnBlockAbstract.AddToMatchCount(blocksCleared);
+        GamePlayScript.numBlockClear += blocksCleared;
+
+        // RunDestroyRoutine shakes a block for a second before it leaves the grid.
+        yield return new WaitForSeconds(1.1f);
+        GameLogicEvent.isClearingMatches = false;
+        GlobalQueue.Enqueue(new DownwardGravityEvent(), GlobalQueue.gravityQueue);
+        GlobalQueue.Enqueue(new SidewardGravityEvent(), GlobalQueue.gravityQueue);
+    }
+
+    void ClearBlock(TopLevelBlock block)
+    {
+        StartCoroutine(block.RunDestroyRoutine());
+        StartCoroutine(MyPoolManager.PlayBlockEffect(block.transform.position, "blockClearEffect"));
+    }
+
+    /// <summary>
+    /// Runs the tutorial events queued since the last frame; the first swipe of the lesson satisfies step 10.
+    /// </summary>
+    protected void CheckIfSatisfiedEvent()
+    {
+        foreach (GameEvent tutorialEvent in GlobalQueue.tutorialQueue.ToArray())
+        {
+            tutorialEvent.Run();
+            if (tutorialEvent is SwipeLeftEvent || tutorialEvent is SwipeRightEvent)
+            {
+                Tutorial.SequenceList[10] = true;
+            }
+        }
+        GlobalQueue.tutorialQueue.Clear();
+    }
+}

@@ -1,0 +1,280 @@
+// Stand-in for the Unity engine (not Unity's code): vectors, rotations, colours, rects and Mathf,
+// written from what the game's scripts call.
+using System;
+
+namespace UnityEngine
+{
+	public struct Vector2
+	{
+		public float x, y;
+
+		public Vector2 (float x, float y) { this.x = x; this.y = y; }
+
+		public static Vector2 zero { get { return new Vector2 (0, 0); } }
+		public static Vector2 one { get { return new Vector2 (1, 1); } }
+		public static Vector2 up { get { return new Vector2 (0, 1); } }
+		public static Vector2 right { get { return new Vector2 (1, 0); } }
+
+		public float magnitude { get { return Mathf.Sqrt (x * x + y * y); } }
+		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+
+		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
+		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
+
+		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
+		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
+		public static Vector2 operator - (Vector2 a) { return new Vector2 (-a.x, -a.y); }
+		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
+		public static Vector2 operator * (float d, Vector2 a) { return a * d; }
+		public static Vector2 operator / (Vector2 a, float d) { return new Vector2 (a.x / d, a.y / d); }
+		public static bool operator == (Vector2 a, Vector2 b) { return (a - b).magnitude < 1e-5f; }
+		public static bool operator != (Vector2 a, Vector2 b) { return !(a == b); }
+		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
+		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
+
+		public override bool Equals (object o) { return o is Vector2 v && x == v.x && y == v.y; }
+		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () << 2; }
+		public override string ToString () { return string.Format ("({0:F1}, {1:F1})", x, y); }
+	}
+
+	public struct Vector3
+	{
+		public float x, y, z;
+
+		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public Vector3 (float x, float y) : this (x, y, 0) { }
+
+		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
+		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
+		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
+		public static Vector3 down { get { return new Vector3 (0, -1, 0); } }
+		public static Vector3 left { get { return new Vector3 (-1, 0, 0); } }
+		public static Vector3 right { get { return new Vector3 (1, 0, 0); } }
+		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
+		public static Vector3 back { get { return new Vector3 (0, 0, -1); } }
+
+		public float magnitude { get { return Mathf.Sqrt (x * x + y * y + z * z); } }
+		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+
+		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
+		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
+		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
+		public void Scale (Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
+		public static Vector3 MoveTowards (Vector3 a, Vector3 b, float step)
+		{
+			Vector3 d = b - a;
+			float m = d.magnitude;
+			return m <= step || m == 0 ? b : a + d / m * step;
+		}
+
+		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
+		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator * (float d, Vector3 a) { return a * d; }
+		public static Vector3 operator / (Vector3 a, float d) { return new Vector3 (a.x / d, a.y / d, a.z / d); }
+		public static bool operator == (Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
+		public static bool operator != (Vector3 a, Vector3 b) { return !(a == b); }
+
+		public override bool Equals (object o) { return o is Vector3 v && x == v.x && y == v.y && z == v.z; }
+		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () << 2 ^ z.GetHashCode () >> 2; }
+		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
+	}
+
+	public struct Vector4
+	{
+		public float x, y, z, w;
+
+		public Vector4 (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+		public static Vector4 Lerp (Vector4 a, Vector4 b, float t)
+		{
+			t = Mathf.Clamp01 (t);
+			return new Vector4 (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
+		}
+
+		public static implicit operator Color (Vector4 v) { return new Color (v.x, v.y, v.z, v.w); }
+	}
+
+	public struct Quaternion
+	{
+		public float x, y, z, w;
+
+		public Quaternion (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+		public static Quaternion identity { get { return new Quaternion (0, 0, 0, 1); } }
+
+		public static Quaternion Euler (Vector3 e) { return Euler (e.x, e.y, e.z); }
+
+		// Z, then X, then Y, as Unity applies Euler angles.
+		public static Quaternion Euler (float ex, float ey, float ez)
+		{
+			return AngleAxis (ey, Vector3.up) * AngleAxis (ex, Vector3.right) * AngleAxis (ez, Vector3.forward);
+		}
+
+		public static Quaternion AngleAxis (float angle, Vector3 axis)
+		{
+			float h = angle * Mathf.Deg2Rad / 2;
+			Vector3 a = axis.normalized * (float)Math.Sin (h);
+			return new Quaternion (a.x, a.y, a.z, (float)Math.Cos (h));
+		}
+
+		public static Quaternion Inverse (Quaternion q) { return new Quaternion (-q.x, -q.y, -q.z, q.w); }
+
+		public Vector3 eulerAngles {
+			get {
+				float sinx = 2 * (w * x - y * z);
+				float ex = Math.Abs (sinx) >= 1 ? Mathf.Sign (sinx) * 90 : (float)Math.Asin (sinx) * Mathf.Rad2Deg;
+				float ey = (float)Math.Atan2 (2 * (w * y + x * z), 1 - 2 * (x * x + y * y)) * Mathf.Rad2Deg;
+				float ez = (float)Math.Atan2 (2 * (w * z + x * y), 1 - 2 * (x * x + z * z)) * Mathf.Rad2Deg;
+				return new Vector3 (Mathf.Repeat (ex, 360), Mathf.Repeat (ey, 360), Mathf.Repeat (ez, 360));
+			}
+		}
+
+		public static Quaternion Lerp (Quaternion a, Quaternion b, float t)
+		{
+			t = Mathf.Clamp01 (t);
+			var q = new Quaternion (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
+			float m = Mathf.Sqrt (q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			return new Quaternion (q.x / m, q.y / m, q.z / m, q.w / m);
+		}
+
+		public static Quaternion operator * (Quaternion a, Quaternion b)
+		{
+			return new Quaternion (
+				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+		}
+
+		public static Vector3 operator * (Quaternion q, Vector3 v)
+		{
+			Quaternion r = q * new Quaternion (v.x, v.y, v.z, 0) * Inverse (q);
+			return new Vector3 (r.x, r.y, r.z);
+		}
+	}
+
+	public struct Color
+	{
+		public float r, g, b, a;
+
+		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color (float r, float g, float b) : this (r, g, b, 1) { }
+
+		public static Color white { get { return new Color (1, 1, 1); } }
+		public static Color black { get { return new Color (0, 0, 0); } }
+		public static Color red { get { return new Color (1, 0, 0); } }
+		public static Color green { get { return new Color (0, 1, 0); } }
+		public static Color blue { get { return new Color (0, 0, 1); } }
+		public static Color yellow { get { return new Color (1, 0.92f, 0.016f); } }
+		public static Color cyan { get { return new Color (0, 1, 1); } }
+		public static Color magenta { get { return new Color (1, 0, 1); } }
+		public static Color gray { get { return new Color (0.5f, 0.5f, 0.5f); } }
+		public static Color grey { get { return gray; } }
+		public static Color clear { get { return new Color (0, 0, 0, 0); } }
+
+		public static Color Lerp (Color a, Color b, float t)
+		{
+			t = Mathf.Clamp01 (t);
+			return new Color (a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+		}
+
+		public static bool operator == (Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
+		public static bool operator != (Color a, Color b) { return !(a == b); }
+		public static Color operator * (Color c, float d) { return new Color (c.r * d, c.g * d, c.b * d, c.a * d); }
+
+		public override bool Equals (object o) { return o is Color c && c == this; }
+		public override int GetHashCode () { return r.GetHashCode () ^ g.GetHashCode () << 2 ^ b.GetHashCode () >> 2 ^ a.GetHashCode (); }
+		public override string ToString () { return string.Format ("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+	}
+
+	public struct Rect
+	{
+		public float x, y, width, height;
+
+		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+
+		public float xMin { get { return x; } }
+		public float yMin { get { return y; } }
+		public float xMax { get { return x + width; } }
+		public float yMax { get { return y + height; } }
+		public Vector2 center { get { return new Vector2 (x + width / 2, y + height / 2); } }
+
+		public bool Contains (Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
+
+		public override string ToString () { return string.Format ("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
+	}
+
+	public struct Bounds
+	{
+		public Vector3 center, size;
+
+		public Bounds (Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+
+		public Vector3 extents { get { return size / 2; } }
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
+
+		public bool Contains (Vector3 p)
+		{
+			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y;
+		}
+	}
+
+	public static class Mathf
+	{
+		public const float PI = (float)Math.PI;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 180f / PI;
+		public const float Infinity = float.PositiveInfinity;
+
+		public static float Abs (float f) { return Math.Abs (f); }
+		public static int Abs (int i) { return Math.Abs (i); }
+		public static float Sign (float f) { return f >= 0 ? 1 : -1; }
+		public static float Sin (float f) { return (float)Math.Sin (f); }
+		public static float Cos (float f) { return (float)Math.Cos (f); }
+		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
+		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
+		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
+		public static float Round (float f) { return (float)Math.Round (f); }
+		public static int RoundToInt (float f) { return (int)Math.Round (f); }
+		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
+		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
+		public static float Floor (float f) { return (float)Math.Floor (f); }
+		public static float Ceil (float f) { return (float)Math.Ceiling (f); }
+		public static float Min (float a, float b) { return a < b ? a : b; }
+		public static float Max (float a, float b) { return a > b ? a : b; }
+		public static int Min (int a, int b) { return a < b ? a : b; }
+		public static int Max (int a, int b) { return a > b ? a : b; }
+		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
+		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
+		public static float Clamp01 (float v) { return Clamp (v, 0, 1); }
+		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
+		public static float Repeat (float t, float length) { return t - Floor (t / length) * length; }
+		public static float PingPong (float t, float length) { t = Repeat (t, length * 2); return length - Abs (t - length); }
+		public static bool Approximately (float a, float b) { return Abs (a - b) < Max (1e-6f * Max (Abs (a), Abs (b)), 1e-5f); }
+	}
+
+	public static class Random
+	{
+		static System.Random random = new System.Random ();
+
+		public static void InitState (int seed) { random = new System.Random (seed); }
+
+		public static int Range (int min, int max) { return max <= min ? min : random.Next (min, max); }
+
+		public static float Range (float min, float max) { return min + (float)random.NextDouble () * (max - min); }
+
+		public static float value { get { return (float)random.NextDouble (); } }
+
+		public static Vector3 insideUnitSphere {
+			get {
+				while (true) {
+					var v = new Vector3 (Range (-1f, 1f), Range (-1f, 1f), Range (-1f, 1f));
+					if (v.magnitude <= 1) return v;
+				}
+			}
+		}
+	}
+}
