@@ -171,6 +171,7 @@ namespace UnityEngine
 		static object CopyValue (object value, Dictionary<Object, Object> map)
 		{
 			if (value is Object o) return map.TryGetValue (o, out Object mapped) ? mapped : o;
+			if (value is Events.UnityEvent) return Activator.CreateInstance (value.GetType ());
 			if (value is Array a) {
 				Array copy = (Array)a.Clone ();
 				for (int i = 0; i < copy.Length; i++) copy.SetValue (CopyValue (copy.GetValue (i), map), i);
