@@ -1,0 +1,138 @@
+using System.Collections.Generic;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+	static Game StartLevel1 (out string shown)
+	{
+		var game = Play.Start ();
+		shown = game.Run ("key U", "click startButton", "click playButton", "press Level 1-10");
+		return game;
+	}
+
+	static BoardBehavior Board { get { return GameObject.FindGameObjectWithTag ("GameController").GetComponent<BoardBehavior> (); } }
+
+	static EnemyBehavior Enemy { get { return GameObject.FindGameObjectWithTag ("Enemy").GetComponent<EnemyBehavior> (); } }
+
+	static StaticVariables.BlockColor Colour (int x, int y) { return Board.mainBoard [x, y].GetComponent<TopLevelBlock> ().col; }
+
+	static bool Matches (StaticVariables.BlockColor[,] c)
+	{
+		for (int x = 0; x < 6; x++)
+			for (int y = 0; y < 6; y++)
+				if ((x < 4 && c [x, y] == c [x + 1, y] && c [x, y] == c [x + 2, y]) || (y < 4 && c [x, y] == c [x, y + 1] && c [x, y] == c [x, y + 2]))
+					return true;
+		return false;
+	}
+
+	static StaticVariables.BlockColor[,] Colours ()
+	{
+		var c = new StaticVariables.BlockColor[6, 6];
+		for (int x = 0; x < 6; x++)
+			for (int y = 0; y < 6; y++) c [x, y] = Colour (x, y);
+		return c;
+	}
+
+	/// <summary>A swipe to the right at some cell that makes a match, or does not.</summary>
+	static (int x, int y) SwipeRight (bool makesMatch)
+	{
+		for (int y = 0; y < 6; y++)
+			for (int x = 0; x < 5; x++) {
+				var c = Colours ();
+				(c [x, y], c [x + 1, y]) = (c [x + 1, y], c [x, y]);
+				if (Matches (c) == makesMatch) return (x, y);
+			}
+		throw new System.Exception ("no such swipe");
+	}
+
+	[Fact]
+	public void Level1StartsWithItsEnemyAndAFullBoardWithoutAMatch ()
+	{
+		StartLevel1 (out string shown);
+		Assert.Contains ("scene: GamePlayScreen", shown);
+		Assert.Contains ("EnemyTitle: GEORGE", shown);
+		Assert.Contains ("enemy BigZombie(Clone): health 50/50, attacks in 3", shown);
+		Assert.Equal (36, Board.CountBlocksOnBoard ());
+		Assert.False (Matches (Colours ()));
+	}
+
+	[Fact]
+	public void ASwipeSwapsTwoBlocksAndCostsATurn ()
+	{
+		var game = StartLevel1 (out _);
+		var (x, y) = SwipeRight (false);
+		Transform left = Board.mainBoard [x, y], right = Board.mainBoard [x + 1, y];
+		game.Run ("swipe " + x + " " + y + " right");
+		Assert.Same (right, Board.mainBoard [x, y]);
+		Assert.Same (left, Board.mainBoard [x + 1, y]);
+		Assert.Equal (2, Enemy.attackCounter);
+	}
+
+	[Fact]
+	public void TwoTapsOnNeighboursMoveTheBlocksAsASwipeDoes ()
+	{
+		var game = StartLevel1 (out _);
+		var (x, y) = SwipeRight (false);
+		Transform left = Board.mainBoard [x, y];
+		game.Run ("tap " + x + " " + y, "tap " + (x + 1) + " " + y);
+		Assert.Same (left, Board.mainBoard [x + 1, y]);
+		Assert.Equal (2, Enemy.attackCounter);
+	}
+
+	[Fact]
+	public void AMatchClearsItsBlocksThrowsTheirLimbsAndHurtsTheEnemy ()
+	{
+		var game = StartLevel1 (out _);
+		var (x, y) = SwipeRight (true);
+		string shown = game.Run ("swipe " + x + " " + y + " right", "wait 4");
+		Assert.True (Enemy.health < 50);
+		Assert.True (GamePlayScript.numTotalMatches >= 1);
+		Assert.True (Board.CountBlocksOnBoard () < 36);
+		Assert.Contains ("sound FXPlayer: matchFX", shown);
+		Assert.False (GameLogicEvent.isClearingMatches);
+	}
+
+	[Fact]
+	public void TheEnemyMarksItsCellsOneTurnBeforeAndAttacksAtZero ()
+	{
+		var game = StartLevel1 (out _);
+		for (int turn = 0; turn < 2; turn++) {
+			var (x, y) = SwipeRight (false);
+			game.Run ("swipe " + x + " " + y + " right", "wait 2");
+		}
+		Assert.Equal (1, Enemy.attackCounter);
+		Assert.Equal (6, GameObject.FindGameObjectsWithTag ("BlockWarning").Length);
+		var last = SwipeRight (false);
+		game.Run ("swipe " + last.x + " " + last.y + " right", "wait 5");
+		Assert.Equal (1, GamePlayScript.numEnemyAttack);
+		Assert.Equal (3, Enemy.attackCounter);
+		Assert.Empty (GameObject.FindGameObjectsWithTag ("BlockWarning"));
+		Assert.Contains ("Attack", GameObject.FindGameObjectWithTag ("Enemy").GetComponent<Animator> ().triggers);
+	}
+
+	[Fact]
+	public void KillingTheEnemyWinsUnlocksTheNextLevelAndSavesIt ()
+	{
+		var game = StartLevel1 (out _);
+		Enemy.StartCoroutine (Enemy.TakeDamage (50));
+		string shown = game.Run ("wait 15");
+		Assert.Contains ("Die", GameObject.FindGameObjectWithTag ("Enemy").GetComponent<Animator> ().triggers);
+		Assert.Contains ("Window winScreen", shown);
+		Assert.True (StaticVariables.levelsUnlocked [2]);
+		Assert.Equal (1, PlayerPrefs.GetInt ("level2"));
+	}
+
+	[Fact]
+	public void PauseOpensItsWindowAndContinueGoesBackToTheBoard ()
+	{
+		var game = StartLevel1 (out _);
+		Assert.Contains ("Window pauseScreen", game.Run ("press Pause_Icon"));
+		Assert.Equal (0, Time.timeScale);
+		game.Run ("click continueButton");
+		Assert.Equal (1, Time.timeScale);
+		Assert.DoesNotContain (GUI.drawn, c => c.style == "pauseScreen");
+	}
+}
