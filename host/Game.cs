@@ -51,6 +51,8 @@ namespace Host
 				GUI.Control control = GUI.drawn.Where (c => c.kind == "Button" && c.style == w [1]).Skip (nth - 1).FirstOrDefault ();
 				if (control == null) return Say ("no button " + w [1]);
 				GUI.click = control.rect.center;
+				// A finger down there too, as on a touch screen, whose y runs up.
+				Input.touches = new[] { new Touch { position = new Vector2 (GUI.click.Value.x, Screen.height - GUI.click.Value.y), phase = TouchPhase.Began } };
 				break;
 			case "press":
 				if (!Press (rest)) return Say ("nothing to press named " + rest);

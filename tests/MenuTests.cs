@@ -25,4 +25,63 @@ public class MenuTests
 		Assert.Contains ("[Level 2-10] locked", shown);
 		Assert.Contains ("[Level 9-10] locked", shown);
 	}
+
+	[Fact]
+	public void TheStartScreenOpensEachOfItsScreensAndEachComesBack ()
+	{
+		var game = Play.Start ();
+		game.Run ("click startButton");
+		Assert.Contains ("scene: LevelSelectionScreen", game.Run ("click playButton"));
+		Assert.Contains ("scene: StartScreen", game.Run ("click menuButton"));
+		Assert.Contains ("scene: LimbJournalScreen", game.Run ("click collectionButton"));
+		Assert.Contains ("scene: StartScreen", game.Run ("click menuButton"));
+		Assert.Contains ("scene: SettingsScreen", game.Run ("click settingsButton"));
+		Assert.Contains ("scene: StartScreen", game.Run ("click menuButton"));
+		string credits = game.Run ("click creditsButton");
+		Assert.Contains ("scene: CreditsScreen", credits);
+		Assert.Contains ("Name: The Team", credits);
+		Assert.Contains ("QA Right: QA Tester Two", credits);
+		Assert.Contains ("scene: StartScreen", game.Run ("click backButton"));
+	}
+
+	[Fact]
+	public void TheJournalListsTheUnlockedCombosAndOpensACombosDetail ()
+	{
+		var game = Play.Start ();
+		string shown = game.Run ("click startButton", "click collectionButton");
+		Assert.Contains ("Label textfield \"Body Shop\"", shown);
+		string detail = game.Run ("click comboTextBox 2");
+		Assert.Contains ("Window window", detail);
+		Assert.Contains ("Damage Modifier: x", detail);
+		game.Run ("click closeButton");
+		Assert.DoesNotContain (GUI.drawn, c => c.kind == "Window");
+	}
+
+	[Fact]
+	public void SettingsMuteAndVolumeAreKeptAcrossARestart ()
+	{
+		var game = Play.Start ();
+		game.Run ("click startButton", "click settingsButton", "click soundButton", "slider 1 0.3", "slider 2 0.1", "click menuButton");
+		Assert.True (GameObject.FindGameObjectWithTag ("FXPlayer").GetComponent<AudioSource> ().mute);
+		SoundManager.volumeFX = SoundManager.volumeBGM = 1;
+		Play.Start ("Boot", Player.DataPath);
+		Assert.Equal (0.3f, SoundManager.volumeFX, 3);
+		Assert.Equal (0.1f, SoundManager.volumeBGM, 3);
+	}
+
+	[Fact]
+	public void ShareOpensTheTweetAddress ()
+	{
+		var game = Play.Start ();
+		game.Run ("press Share");
+		Assert.Contains (game.Log, l => l.StartsWith ("Open URL: http://twitter.com/intent/tweet?text=%23LimbsGame%20I%20am%20playing%20Limbs%21&lang=en"));
+	}
+
+	[Fact]
+	public void TheDummyLevelShowsItsNoticeAndGoesBackToLevelSelection ()
+	{
+		var game = Play.Start ("DummyLevel");
+		Assert.Contains ("Button levelButton", game.TakeOutput ());
+		Assert.Contains ("scene: LevelSelectionScreen", game.Run ("click levelButton"));
+	}
 }
