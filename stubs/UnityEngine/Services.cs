@@ -179,7 +179,8 @@ namespace UnityEngine
 				list.CopyTo (array, 0);
 				return array;
 			}
-			object value = Activator.CreateInstance (type, true);
+			object value = type.GetConstructor (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
+				? Activator.CreateInstance (type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject (type);
 			Fill (value, json);
 			return value;
 		}
