@@ -10,13 +10,14 @@ namespace Host
 		public static int Main (string[] args)
 		{
 			string scene = "Boot";
+			Action<string> echo = null;
 			for (int i = 0; i < args.Length; i++) {
 				if (args [i] == "--seed") UnityEngine.Random.InitState (int.Parse (args [++i]));
 				else if (args [i] == "--data") Player.DataPath = args [++i];
-				else if (args [i] == "--log") Debug.Output = Console.WriteLine;
+				else if (args [i] == "--log") echo = Console.WriteLine;
 				else scene = args [i];
 			}
-			var game = new Game (scene, Debug.Output);
+			var game = new Game (scene, echo);
 			Console.Write (game.TakeOutput ());
 			string line;
 			while (!Player.QuitRequested && (line = Console.ReadLine ()) != null) {

@@ -100,7 +100,7 @@ namespace Host
 			lak.transform.position = new Vector3 (-2f, 1f, 0);
 			Child (lak, "LAKText", null, typeof (TextMesh));
 			if (tutorial) {
-				Obj ("LakText", null, typeof (TextMesh));
+				Obj ("LakText", null, typeof (TextMesh), typeof (MeshRenderer));
 				Obj ("Text", null, typeof (RectTransform), typeof (UnityEngine.UI.Text));
 				Obj ("AngryScale", null, typeof (SpriteRenderer));
 				Obj ("Speech_Bubble", "SpeechBubble", typeof (SpriteRenderer));

@@ -36,7 +36,9 @@ public class EnemyBehavior : MonoBehaviour
 		attackCounter = attackEvery;
 		controller = GameObject.FindGameObjectWithTag("GameController");
 		screenEffects = Camera.main.GetComponent<ScreenEffects>();
-		attackWarning = GameObject.Find("Warning").GetComponent<AttackWarningBehavior>();
+		// The tutorial hides the warning before its enemy comes and sets the icon itself.
+		GameObject warning = GameObject.Find("Warning");
+		attackWarning = warning != null ? warning.GetComponent<AttackWarningBehavior>() : null;
 		soundManager = GameObject.FindGameObjectWithTag("SoundManager").GetComponent<SoundManager>();
 		idleTimer = Time.time;
 	}
@@ -57,7 +59,10 @@ public class EnemyBehavior : MonoBehaviour
 	public void DecrementAttackCounter()
 	{
 		attackCounter--;
-		attackWarning.UpdateIcon(attackCounter);
+		if (attackWarning != null)
+		{
+			attackWarning.UpdateIcon(attackCounter);
+		}
 		if (attackCounter == 1)
 		{
 			GetComponent<EnemyAttackBehavior>().SetupAttack();
@@ -112,7 +117,10 @@ public class EnemyBehavior : MonoBehaviour
 
 		isAttacking = false;
 		attackCounter = attackEvery;
-		attackWarning.UpdateIcon(attackCounter);
+		if (attackWarning != null)
+		{
+			attackWarning.UpdateIcon(attackCounter);
+		}
 		EnemyAttackBehavior.DetachEnemyWarning();
 	}
 
