@@ -135,4 +135,19 @@ public class BattleTests
 		Assert.Equal (1, Time.timeScale);
 		Assert.DoesNotContain (GUI.drawn, c => c.style == "pauseScreen");
 	}
+
+	[Fact]
+	public void AMatchThrowsLimbPiecesShowsTheDamageAndMakesLakReact ()
+	{
+		var game = StartLevel1 (out _);
+		var (x, y) = SwipeRight (true);
+		game.Run ("swipe " + x + " " + y + " right");
+		Animator lak = GameObject.Find ("LAK").GetComponent<Animator> ();
+		Assert.Contains (lak.bools.Keys, k => k == "IsTalking" || k == "IsLaughing" || k == "IsSurprised");
+		game.Frames (40);
+		Assert.NotEmpty (GameObject.FindGameObjectsWithTag ("ThrownLimb"));
+		Assert.Contains (UnityEngine.Object.FindObjectsOfType (typeof (TextMesh)), t => t.name.StartsWith ("Damage "));
+		game.Run ("wait 6");
+		Assert.Empty (GameObject.FindGameObjectsWithTag ("ThrownLimb"));
+	}
 }
