@@ -150,4 +150,22 @@ public class BattleTests
 		game.Run ("wait 6");
 		Assert.Empty (GameObject.FindGameObjectsWithTag ("ThrownLimb"));
 	}
+
+	[Fact]
+	public void PausedThrownLimbsHoldStillAndGoOnAfterContinue ()
+	{
+		var game = StartLevel1 (out _);
+		var (x, y) = SwipeRight (true);
+		game.Run ("swipe " + x + " " + y + " right");
+		game.Frames (40);
+		Transform piece = GameObject.FindGameObjectWithTag ("ThrownLimb").transform.GetChild (0);
+		game.Run ("press Pause_Icon");
+		Assert.True (LimbThrowingPieceBehavior.freeze);
+		Vector3 held = piece.position;
+		game.Run ("wait 2");
+		Assert.Equal (held, piece.position);
+		game.Run ("click continueButton");
+		Assert.False (LimbThrowingPieceBehavior.freeze);
+		Assert.NotEqual (held, piece.position);
+	}
 }
