@@ -58,11 +58,11 @@ namespace Host
 				if (!Press (rest)) return Say ("nothing to press named " + rest);
 				break;
 			case "swipe":
-				if (!Swipe (int.Parse (w [1]), int.Parse (w [2]), w [3])) return Say ("no block at " + w [1] + "," + w [2]);
+				if (!Swipe (int.Parse (w [1]), int.Parse (w [2]), w [3])) return Say ("no board here");
 				break;
 			case "tap":
 				Vector3? cell = CellOnScreen (int.Parse (w [1]), int.Parse (w [2]));
-				if (cell == null) return Say ("no block at " + w [1] + "," + w [2]);
+				if (cell == null) return Say ("no board here");
 				Click (cell.Value);
 				break;
 			case "key":
@@ -119,11 +119,12 @@ namespace Host
 
 		static BoardBehavior Board { get { return GameObject.FindGameObjectWithTag ("GameController")?.GetComponent<BoardBehavior> (); } }
 
+		/// <summary>Where the cell lies on screen, whether a block is there or not.</summary>
 		static Vector3? CellOnScreen (int x, int y)
 		{
-			Transform block = Board?.mainBoard [x, y];
-			if (block == null) return null;
-			return Camera.main.WorldToScreenPoint (block.position);
+			if (Board == null) return null;
+			float scale = GamePlayGUIPlacement.blockScale;
+			return Camera.main.WorldToScreenPoint (new Vector3 (x * scale + BoardBehavior.blockXOffset, y * scale + BoardBehavior.blockYOffset, 0));
 		}
 
 		bool Swipe (int x, int y, string dir)

@@ -28,8 +28,13 @@ public partial class BoardBehavior
     /// </summary>
     protected virtual IEnumerator ClearMatch()
     {
-        GameLogicEvent.isClearingMatches = true;
+        // A newer match check empties the list when it is queued; that check clears the board in its turn.
         List<List<TopLevelBlock>> matches = CheckBoardMatchEvent.clearMatchList;
+        if (matches.Count == 0)
+        {
+            yield break;
+        }
+        GameLogicEvent.isClearingMatches = true;
 
         lak = GameObject.Find("LAK");
         lakBehavior = lak != null ? lak.GetComponent<LakBehavior>() : null;
