@@ -61,9 +61,8 @@ namespace Host
 				if (!Swipe (int.Parse (w [1]), int.Parse (w [2]), w [3])) return Say ("no board here");
 				break;
 			case "tap":
-				Vector3? cell = CellOnScreen (int.Parse (w [1]), int.Parse (w [2]));
-				if (cell == null) return Say ("no board here");
-				Click (cell.Value);
+				int tx = int.Parse (w [1]), ty = int.Parse (w [2]);
+				Click (CellOnScreen (tx, ty) ?? new Vector3 (tx, ty, 0));
 				break;
 			case "key":
 				Input.PressKey ((KeyCode)Enum.Parse (typeof (KeyCode), w [1], true));
@@ -119,7 +118,7 @@ namespace Host
 
 		static BoardBehavior Board { get { return GameObject.FindGameObjectWithTag ("GameController")?.GetComponent<BoardBehavior> (); } }
 
-		/// <summary>Where the cell lies on screen, whether a block is there or not.</summary>
+		/// <summary>Where the cell lies on screen, whether a block is there or not; null where no board is shown.</summary>
 		static Vector3? CellOnScreen (int x, int y)
 		{
 			if (Board == null) return null;

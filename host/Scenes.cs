@@ -87,6 +87,13 @@ namespace Host
 			Obj ("LimbJournal", null, typeof (LimbJounalScript), typeof (AfterFirstWinSequence));
 			GameObject bubble = Obj ("SpeechBubble", "SpeechBubble", typeof (SpriteRenderer));
 			Obj ("Speech_Bubble_Backwards", null, typeof (SpriteRenderer)).transform.SetParent (bubble.transform);
+			Camera ();
+			// LAK, who goes on with the lesson here after the first win.
+			Obj ("LAK", "LAK", typeof (SpriteRenderer), typeof (Animator));
+			Obj ("Speech_Bubble", null, typeof (SpriteRenderer));
+			Obj ("LAKText", null, typeof (TextMesh), typeof (MeshRenderer));
+			Obj ("Text", null, typeof (RectTransform), typeof (Text));
+			Obj ("Image", null, typeof (RectTransform), typeof (Image));
 		}
 
 		static void Credits ()

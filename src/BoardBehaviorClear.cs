@@ -28,9 +28,10 @@ public partial class BoardBehavior
     /// </summary>
     protected virtual IEnumerator ClearMatch()
     {
-        // A newer match check empties the list when it is queued; that check clears the board in its turn.
+        // A newer match check empties the list when it is queued; that check clears the board in its turn. A clear
+        // that waited while another ran leaves the board to that one.
         List<List<TopLevelBlock>> matches = CheckBoardMatchEvent.clearMatchList;
-        if (matches.Count == 0)
+        if (matches.Count == 0 || GameLogicEvent.isClearingMatches)
         {
             yield break;
         }
