@@ -165,6 +165,7 @@ namespace Host
 			var o = (UnityEngine.Object)Activator.CreateInstance (t);
 			o.name = name;
 			if (o is Texture texture) { texture.width = 1024; texture.height = 768; }
+			if (o is AudioClip clip) clip.length = 60;
 			return o;
 		}
 	}

@@ -4,49 +4,11 @@ using Host;
 using UnityEngine;
 using Xunit;
 
+using static Battle;
+
 public class BattleTests
 {
-	static Game StartLevel1 (out string shown)
-	{
-		var game = Play.Start ();
-		shown = game.Run ("key U", "click startButton", "click playButton", "press Level 1-10");
-		return game;
-	}
-
-	static BoardBehavior Board { get { return GameObject.FindGameObjectWithTag ("GameController").GetComponent<BoardBehavior> (); } }
-
-	static EnemyBehavior Enemy { get { return GameObject.FindGameObjectWithTag ("Enemy").GetComponent<EnemyBehavior> (); } }
-
-	static StaticVariables.BlockColor Colour (int x, int y) { return Board.mainBoard [x, y].GetComponent<TopLevelBlock> ().col; }
-
-	static bool Matches (StaticVariables.BlockColor[,] c)
-	{
-		for (int x = 0; x < 6; x++)
-			for (int y = 0; y < 6; y++)
-				if ((x < 4 && c [x, y] == c [x + 1, y] && c [x, y] == c [x + 2, y]) || (y < 4 && c [x, y] == c [x, y + 1] && c [x, y] == c [x, y + 2]))
-					return true;
-		return false;
-	}
-
-	static StaticVariables.BlockColor[,] Colours ()
-	{
-		var c = new StaticVariables.BlockColor[6, 6];
-		for (int x = 0; x < 6; x++)
-			for (int y = 0; y < 6; y++) c [x, y] = Colour (x, y);
-		return c;
-	}
-
-	/// <summary>A swipe to the right at some cell that makes a match, or does not.</summary>
-	static (int x, int y) SwipeRight (bool makesMatch)
-	{
-		for (int y = 0; y < 6; y++)
-			for (int x = 0; x < 5; x++) {
-				var c = Colours ();
-				(c [x, y], c [x + 1, y]) = (c [x + 1, y], c [x, y]);
-				if (Matches (c) == makesMatch) return (x, y);
-			}
-		throw new System.Exception ("no such swipe");
-	}
+	static Game StartLevel1 (out string shown) { return StartLevel (1, out shown); }
 
 	[Fact]
 	public void Level1StartsWithItsEnemyAndAFullBoardWithoutAMatch ()

@@ -32,8 +32,6 @@ public class CustomLevelTests
 	[Fact]
 	public void TheLevelGeneratorPrintsItsHundredLevelsInADebugBuild ()
 	{
-		// It prints once a process; this test may not be the first to load the asset.
-		LevelScriptableObject.printed100Levels = false;
 		var game = Play.Start ();
 		Assert.Contains (game.Log, l => l.StartsWith ("100 LEVELS") && l.Contains ("\n100,Boss Progression:Boss"));
 	}

@@ -3,46 +3,20 @@ using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Battle;
 
 public class TutorialTests
 {
-	static BoardBehavior Board { get { return GameObject.FindGameObjectWithTag ("GameController").GetComponent<BoardBehavior> (); } }
-
-	static bool Matches (TopLevelBlock[,] b)
-	{
-		bool Same (TopLevelBlock p, TopLevelBlock q) { return p != null && q != null && p.col == q.col; }
-		for (int x = 0; x < 6; x++)
-			for (int y = 0; y < 6; y++)
-				if ((x < 4 && Same (b [x, y], b [x + 1, y]) && Same (b [x, y], b [x + 2, y])) || (y < 4 && Same (b [x, y], b [x, y + 1]) && Same (b [x, y], b [x, y + 2])))
-					return true;
-		return false;
-	}
-
-	/// <summary>A swipe the lesson lets through: one that makes a match where one can be made, else any it allows.</summary>
+	/// <summary>A swipe the lesson lets through: one that makes a match where one can be made.</summary>
 	static string Swipe ()
 	{
-		var found = new List<(string move, bool match)> ();
-		foreach (var (dir, dx, dy) in new[] { ("right", 1, 0), ("left", -1, 0), ("up", 0, 1), ("down", 0, -1) }) {
-			if (SwipeEvent.swipeRightRestriction && dir != "right" || SwipeEvent.swipeDownRestriction && dir != "down") continue;
-			for (int x = 0; x < 6; x++)
-				for (int y = 0; y < 6; y++) {
-					Transform t = Board.mainBoard [x, y];
-					if (t == null || !t.GetComponent<TopLevelBlock> ().canBeSelected || x + dx < 0 || x + dx > 5 || y + dy < 0 || y + dy > 5) continue;
-					var b = new TopLevelBlock[6, 6];
-					for (int i = 0; i < 6; i++)
-						for (int j = 0; j < 6; j++) b [i, j] = Board.mainBoard [i, j]?.GetComponent<TopLevelBlock> ();
-					(b [x, y], b [x + dx, y + dy]) = (b [x + dx, y + dy], b [x, y]);
-					found.Add (("swipe " + x + " " + y + " " + dir, Matches (b)));
-				}
-		}
-		return found.OrderByDescending (f => f.match).Select (f => f.move).FirstOrDefault ();
+		return Swipes ((block, dir) => block.canBeSelected
+			&& (!SwipeEvent.swipeRightRestriction || dir == "right") && (!SwipeEvent.swipeDownRestriction || dir == "down")).FirstOrDefault ();
 	}
 
 	/// <summary>A new player's first start, then the tutorial from level selection.</summary>
 	static Game StartTutorial ()
 	{
-		// Where the lesson stands is kept in a static, as a fresh process has it.
-		AfterFirstWinSequence.currentPart = AfterFirstWinSequence.TutPart.Part0;
 		var game = Play.Start ();
 		game.Run ("click startButton", "click playButton", "press Level 0-10");
 		return game;
