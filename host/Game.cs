@@ -50,9 +50,10 @@ namespace Host
 				int nth = w.Length > 2 && int.TryParse (w [w.Length - 1], out int n) ? n : 1;
 				GUI.Control control = GUI.drawn.Where (c => c.kind == "Button" && c.style == w [1]).Skip (nth - 1).FirstOrDefault ();
 				if (control == null) return Say ("no button " + w [1]);
-				GUI.click = control.rect.center;
+				Vector2 point = control.rect.center;
+				GUI.Click (point);
 				// A finger down there too, as on a touch screen, whose y runs up.
-				Input.touches = new[] { new Touch { position = new Vector2 (GUI.click.Value.x, Screen.height - GUI.click.Value.y), phase = TouchPhase.Began } };
+				Input.touches = new[] { new Touch { position = new Vector2 (point.x, Screen.height - point.y), phase = TouchPhase.Began } };
 				break;
 			case "press":
 				if (!Press (rest)) return Say ("nothing to press named " + rest);

@@ -1,37 +1,93 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using LitJson;
 using UnityEngine;
 using Xunit;
+using static Battle;
 
 public class AnalyticsTests
 {
-	static string[] Recorded () { return File.ReadAllLines (Path.Combine (Player.DataPath, "mixpanel.log")); }
+	/// <summary>The events the stand-in recorded, each as its JSON.</summary>
+	static JsonData[] Recorded ()
+	{
+		return File.ReadAllLines (Path.Combine (Player.DataPath, "mixpanel.log")).Select (JsonMapper.ToObject).ToArray ();
+	}
+
+	static double Number (JsonData j) { return double.Parse (j.ToJson (), System.Globalization.CultureInfo.InvariantCulture); }
+
+	static JsonData Last (string name)
+	{
+		return Recorded ().Last (e => e.Keys.Contains ("event") && (string)e ["event"] == name) ["properties"];
+	}
 
 	[Fact]
 	public void TheStartSendsGameOpenedCountedAcrossStartsAndThePeopleSet ()
 	{
 		Play.Start ();
 		Play.Start ("Boot", Player.DataPath);
-		string[] events = Recorded ();
-		Assert.Contains (events, e => e.Contains ("\"event\":\"gameOpened\"") && e.Contains ("\"timesPlayed\":2"));
-		Assert.Contains (events, e => e.StartsWith ("{\"$token\"") && e.Contains ("\"$set\""));
+		Assert.Equal (2, (int)Last ("gameOpened") ["timesPlayed"]);
+		JsonData people = Recorded ().Last (e => e.Keys.Contains ("$set"));
+		Assert.Equal (Last ("gameOpened") ["distinct_id"].ToString (), people ["$distinct_id"].ToString ());
+		Assert.Equal (people ["$distinct_id"].ToString (), people ["$set"] ["distinctID"].ToString ());
 	}
 
 	[Fact]
 	public void LeavingABattleSendsItsGameplayStatistics ()
 	{
-		var game = Play.Start ();
-		game.Run ("key U", "click startButton", "click playButton", "press Level 1-10", "press Pause_Icon", "click menuButton");
-		string gameplay = Recorded ().Last (e => e.Contains ("\"event\":\"Gameplay\""));
-		Assert.Contains ("\"totalSwaps\"", gameplay);
-		Assert.Contains ("\"Time into level (seconds)\"", gameplay);
+		var game = StartLevel (1, out _);
+		game.Run (Swipes ((block, dir) => true).First (), "wait 4", "press Pause_Icon", "click menuButton");
+		JsonData gameplay = Last ("Gameplay");
+		Assert.Equal ("Boss 1", (string)gameplay ["level"]);
+		Assert.Equal ("Left", (string)gameplay ["winlose"]);
+		Assert.Equal (GamePlayScript.numTotalMatches, (int)gameplay ["totalMatches"]);
+		Assert.True ((int)gameplay ["numBlockClear"] >= 3);
+		Assert.True (Number (gameplay ["Time into level (seconds)"]) > 4);
 	}
 
 	[Fact]
-	public void QuittingSendsTheSessionLength ()
+	public void TheComboStatisticsAreTheMaxMeanMedianAndRoundedModeOfTheMultipliers ()
+	{
+		double[] Statistics (params float[] multipliers)
+		{
+			var game = StartLevel (1, out _);
+			GamePlayScript.comboMultiplierInfo.AddRange (multipliers);
+			game.Run ("press Pause_Icon", "click menuButton");
+			JsonData g = Last ("Gameplay");
+			return new[] { "maxComboMult", "meanComboMult", "medianComboMult", "modeComboMult" }.Select (k => Number (g [k])).ToArray ();
+		}
+		Assert.Equal (new double[] { 0, 0, 0, 0 }, Statistics ());
+		// Odd count: the middle value; the mode is taken over the multipliers rounded.
+		Assert.Equal (new[] { 2.5, 1.8333, 2, 2 }, Statistics (2, 2.5f, 1), new Rounded ());
+		// Even count: the mean of the two middle values; a tie in the mode keeps the first.
+		Assert.Equal (new[] { 4, 2.5, 2.7, 1 }, Statistics (4, 1.4f, 0.6f, 4), new Rounded ());
+	}
+
+	class Rounded : IEqualityComparer<double>
+	{
+		public bool Equals (double a, double b) { return System.Math.Abs (a - b) < 0.001; }
+		public int GetHashCode (double d) { return 0; }
+	}
+
+	[Fact]
+	public void WinningAStoryLevelSendsGameplayWonAndItsBossCompleted ()
+	{
+		var game = StartLevel (1, out _);
+		Enemy.StartCoroutine (Enemy.TakeDamage (50));
+		game.Run ("wait 15");
+		Assert.Equal ("Won", (string)Last ("Gameplay") ["winlose"]);
+		Assert.NotNull (Last ("Boss1Completed"));
+	}
+
+	[Fact]
+	public void PausingAndQuittingTheGameSendTheirEventsWithTheSessionLength ()
 	{
 		var game = Play.Start ();
+		game.Run ("wait 2");
+		Player.Broadcast ("OnApplicationPause", true);
+		Assert.True (Number (Last ("Paused Limbs") ["Total session length"]) > 2);
+		Assert.StartsWith ("00:00:", (string)Last ("appClosed") ["playTime"]);
 		game.Run ("quit");
-		Assert.Contains (Recorded (), e => e.Contains ("\"event\":\"Quit Limbs\"") && e.Contains ("\"Total session length\""));
+		Assert.True (Number (Last ("Quit Limbs") ["Total session length"]) > 2);
 	}
 }

@@ -73,4 +73,17 @@ static class Battle
 				}
 		return found.OrderByDescending (f => f.match).Select (f => f.move);
 	}
+
+	/// <summary>Leaves only these blocks in the grid: (x, y, colour).</summary>
+	public static void Leave (params (int x, int y, StaticVariables.BlockColor colour)[] blocks)
+	{
+		var kept = blocks.Select (b => (Board.mainBoard [b.x, b.y], b.colour)).ToArray ();
+		for (int x = 0; x < 6; x++)
+			for (int y = 0; y < 12; y++) Board.mainBoard [x, y] = null;
+		foreach (var ((t, colour), b) in kept.Zip (blocks)) {
+			t.GetComponent<TopLevelBlock> ().col = colour;
+			Board.mainBoard [b.x, b.y] = t;
+		}
+	}
+
 }

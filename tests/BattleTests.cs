@@ -130,4 +130,29 @@ public class BattleTests
 		Assert.False (LimbThrowingPieceBehavior.freeze);
 		Assert.NotEqual (held, piece.position);
 	}
+
+	[Fact]
+	public void TheLoseWindowsRestartPlaysTheLevelAgainFromTheStart ()
+	{
+		var game = StartLevel1 (out _);
+		Leave ((0, 0, StaticVariables.BlockColor.Yellow), (1, 0, StaticVariables.BlockColor.Blue));
+		Board.CheckForLoseCondition ();
+		Assert.Contains ("Window loseScreen", game.Run ("wait 1"));
+		game.Run ("click restartButton");
+		Assert.Equal (36, Board.CountBlocksOnBoard ());
+		Assert.Equal (50, Enemy.health);
+		Assert.DoesNotContain (GUI.drawn, c => c.kind == "Window");
+		Assert.Contains ("\"event\":\"levelRestarted\",\"properties\":{", System.IO.File.ReadAllText (System.IO.Path.Combine (Player.DataPath, "mixpanel.log")));
+	}
+
+	[Fact]
+	public void ThePauseMenusSettingsMuteAndSetTheVolumeAndCloseSavesThem ()
+	{
+		var game = StartLevel1 (out _);
+		Assert.Contains ("Window window", game.Run ("press Pause_Icon", "click settingsButton"));
+		game.Run ("click soundButton", "slider 2 0.2", "click closeButton");
+		Assert.True (GameObject.FindGameObjectWithTag ("FXPlayer").GetComponent<AudioSource> ().mute);
+		Assert.Equal (0.2f, PlayerPrefs.GetFloat ("volumeBGM"), 3);
+		Assert.Contains (GUI.drawn, c => c.style == "pauseScreen");
+	}
 }

@@ -62,18 +62,6 @@ public class MatchTests
 		Assert.Equal (50 - 6 - 13 - 2, Enemy.health);
 	}
 
-	/// <summary>Leaves only these blocks in the grid: (x, y, colour).</summary>
-	static void Leave (params (int x, int y, BlockColor colour)[] blocks)
-	{
-		var kept = blocks.Select (b => (Board.mainBoard [b.x, b.y], b.colour)).ToArray ();
-		for (int x = 0; x < 6; x++)
-			for (int y = 0; y < 12; y++) Board.mainBoard [x, y] = null;
-		foreach (var ((t, colour), b) in kept.Zip (blocks)) {
-			t.GetComponent<TopLevelBlock> ().col = colour;
-			Board.mainBoard [b.x, b.y] = t;
-		}
-	}
-
 	[Fact]
 	public void TheRoundIsLostOnlyWhenNoColourCanStillMakeThree ()
 	{

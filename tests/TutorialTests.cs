@@ -42,6 +42,7 @@ public class TutorialTests
 		Assert.Contains ("Text: Try matching 3 blocks of the same color.", shown);
 		Assert.Contains ("Text: Try swiping that block to the right.", shown);
 		Assert.Contains ("Window winScreen", shown);
+		Assert.Contains ("\"event\":\"Tutorial complete\"", System.IO.File.ReadAllText (System.IO.Path.Combine (Player.DataPath, "mixpanel.log")));
 	}
 
 	[Fact]
@@ -55,5 +56,14 @@ public class TutorialTests
 		Assert.Contains ("Text: Here's the blueprint to my friend.", shown);
 		Assert.Contains ("Text: These are combos you can make.", shown);
 		Assert.Contains ("Text: Let's go get more parts back!", shown);
+	}
+
+	[Fact]
+	public void LeavingTheLessonByThePauseMenuGoesToTheStartScreen ()
+	{
+		var game = StartTutorial ();
+		game.Run ("tap -3 0", "wait 1", "tap -3 0");
+		Assert.Contains ("scene: StartScreen", game.Run ("press Pause_Icon", "click menuButton"));
+		Assert.Contains ("\"event\":\"Quit Tutorial\"", System.IO.File.ReadAllText (System.IO.Path.Combine (Player.DataPath, "mixpanel.log")));
 	}
 }

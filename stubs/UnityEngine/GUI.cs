@@ -64,6 +64,7 @@ namespace UnityEngine
 		{
 			public string kind, style, text;
 			public Rect rect;
+			internal int window;
 
 			public override string ToString () { return kind + " " + style + (string.IsNullOrWhiteSpace (text) ? "" : " \"" + text + "\""); }
 		}
@@ -73,7 +74,7 @@ namespace UnityEngine
 		static readonly GUISkin defaultSkin = new GUISkin ();
 		static readonly Stack<Vector2> offsets = new Stack<Vector2> ();
 		static Vector2 offset;
-		static int sliders;
+		static int sliders, windows, window = -1, clickWindow = -1;
 
 		public static GUISkin skin = defaultSkin;
 		public static Color color = Color.white;
@@ -83,8 +84,8 @@ namespace UnityEngine
 		/// <summary>The controls drawn in this frame, then in the last whole frame.</summary>
 		public static List<Control> drawn = new List<Control> (), lastFrame = new List<Control> ();
 
-		/// <summary>Set by the host: a click at this screen point in the next frame, and a slider's new value.</summary>
-		public static Vector2? click;
+		/// <summary>A click at this screen point in the next frame, set by Click, and a slider's new value, set by the host.</summary>
+		public static Vector2? click { get; private set; }
 		public static int slider = -1;
 		public static float sliderValue;
 
@@ -103,13 +104,22 @@ namespace UnityEngine
 			drawn = new List<Control> ();
 			offsets.Clear ();
 			offset = Vector2.zero;
-			sliders = 0;
+			sliders = windows = 0;
+			window = -1;
+		}
+
+		/// <summary>A click at this point in the next frame. Where windows overlap, only the controls of the one on top,
+		/// the last drawn, can take it.</summary>
+		public static void Click (Vector2 point)
+		{
+			click = point;
+			clickWindow = drawn.LastOrDefault (c => c.kind == "Window" && c.rect.Contains (point))?.window ?? -1;
 		}
 
 		static Rect Record (string kind, Rect r, string text, GUIStyle style)
 		{
 			var abs = new Rect (r.x + offset.x, r.y + offset.y, r.width, r.height);
-			drawn.Add (new Control { kind = kind, style = style?.name ?? "", text = text, rect = abs });
+			drawn.Add (new Control { kind = kind, style = style?.name ?? "", text = text, rect = abs, window = window });
 			return abs;
 		}
 
@@ -128,7 +138,7 @@ namespace UnityEngine
 		public static bool Button (Rect r, string text, GUIStyle style)
 		{
 			Rect abs = Record ("Button", r, text, style);
-			if (click == null || !enabled || !abs.Contains (click.Value)) return false;
+			if (click == null || !enabled || !abs.Contains (click.Value) || window != clickWindow) return false;
 			click = null;
 			return true;
 		}
@@ -145,10 +155,13 @@ namespace UnityEngine
 
 		public static Rect Window (int id, Rect r, WindowFunction func, string text, GUIStyle style)
 		{
+			int outer = window;
+			window = windows++;
 			Record ("Window", r, text, style);
 			Push (r);
 			func (id);
 			Pop ();
+			window = outer;
 			return r;
 		}
 

@@ -204,6 +204,8 @@ namespace UnityEngine
 		internal static void Send (Object target, string message, params object[] args)
 		{
 			MethodInfo m = Message (target.GetType (), message, args.Length);
+			// A message may be declared without the argument Unity passes.
+			if (m == null && args.Length > 0 && (m = Message (target.GetType (), message, 0)) != null) args = new object[0];
 			if (m == null) return;
 			object result;
 			try {
