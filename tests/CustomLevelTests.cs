@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -27,6 +28,12 @@ public class CustomLevelTests
 		Assert.True (File.Exists (Path.Combine (Player.DataPath, "PlayerData.bin")));
 		var again = Play.Start ("Boot", Player.DataPath);
 		Assert.Contains ("[Level 1-2]\n", again.Run ("click startButton", "click playButton"));
+		// The last of the chain unlocks the story level after it.
+		again.Run ("press Level 1-2");
+		enemy = GameObject.FindGameObjectWithTag ("Enemy").GetComponent<EnemyBehavior> ();
+		enemy.StartCoroutine (enemy.TakeDamage (70));
+		again.Run ("wait 15");
+		Assert.True (StaticVariables.levelsUnlocked [1]);
 	}
 
 	[Fact]
@@ -34,5 +41,62 @@ public class CustomLevelTests
 	{
 		var game = Play.Start ();
 		Assert.Contains (game.Log, l => l.StartsWith ("100 LEVELS") && l.Contains ("\n100,Boss Progression:Boss"));
+	}
+
+	/// <summary>The custom levels asset, loaded as the game loads it.</summary>
+	static LevelScriptableObject Asset ()
+	{
+		Play.Start ();
+		return Resources.Load<LevelScriptableObject> ("CustomLevels/CustomLevels");
+	}
+
+	[Fact]
+	public void LevelsSortBySectionThenPlacementAndEachSectionIsNumberedFromOne ()
+	{
+		LevelScriptableObject asset = Asset ();
+		asset.customLevelList.Reverse ();
+		List<CustomLevelData> sorted = asset.GetCustomLevelList ();
+		Assert.Equal (new[] { "Graveyard Shift", "Night Flight", "Tidal Pool" }, sorted.Select (l => l.levelName));
+		Assert.Equal (new[] { "Level 1-1", "Level 1-2", "Level 2-1" }, sorted.Select (l => l.GetLevelIndicator ()));
+	}
+
+	[Fact]
+	public void AnAddedOrEditedLevelMovesPastTheTakenPlacesOfItsSectionAndGetsItsSortedIndex ()
+	{
+		LevelScriptableObject asset = Asset ();
+		List<CustomLevelData> levels = asset.GetCustomLevelList ();
+		CustomLevelData added = asset.GenerateLevel ();
+		added.appearsBefore = LevelAppearsBefore.Boss1;
+		added.placementWithinSection = 1;
+		Assert.Equal (2, asset.AddLevel (added));
+		Assert.Equal (3, added.placementWithinSection);
+		Assert.Equal ("Level 1-3", added.GetLevelIndicator ());
+		CustomLevelData tidal = levels.Single (l => l.levelName == "Tidal Pool");
+		tidal.appearsBefore = LevelAppearsBefore.Boss1;
+		tidal.placementWithinSection = 2;
+		Assert.Equal (3, asset.VerifyChangedData (tidal));
+		Assert.Equal (4, tidal.placementWithinSection);
+		// A level does not clash with itself.
+		CustomLevelData first = levels.Single (l => l.levelName == "Graveyard Shift");
+		Assert.Equal (0, asset.VerifyChangedData (first));
+		Assert.Equal (1, first.placementWithinSection);
+	}
+
+	[Fact]
+	public void AGeneratedLevelTakesItsEnemyFromTheConstantsTablesAndItsPlaceFromItsSection ()
+	{
+		LevelScriptableObject asset = Asset ();
+		var constants = new LevelGenerationConstants ();
+		for (int i = 0; i < 20; i++) {
+			CustomLevelData level = asset.GenerateLevel ();
+			int enemy = (int)level.enemyPrefab;
+			Assert.Equal (constants.enemyNameFlavor [enemy, 0], level.enemyName);
+			Assert.Equal (constants.enemyNameFlavor [enemy, 1], level.enemyFlavorText);
+			Assert.Equal (constants.enemyScriptables [enemy].audio, level.enemyAudio);
+			Assert.Equal (constants.enemyScriptables [enemy].attackType, level.enemyAttack);
+			Assert.Equal (constants.enemyScriptables [enemy].powerUps, level.hasPowerUpSpawns);
+			Assert.Equal ((int)level.appearsBefore, level.placementWithinSection / 100);
+			Assert.True (level.shouldLevelBeUnlocked && level.attacksEvery > 0 && level.maxHealth > 0);
+		}
 	}
 }
