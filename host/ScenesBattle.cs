@@ -138,7 +138,8 @@ namespace Host
 			string[] names = StaticVariables.comboDictionary.Keys.ToArray ();
 			combos.stringArray = names;
 			combos.prefabArray = names.Select (n => {
-				GameObject combo = Obj (n, null);
+				GameObject combo = Obj (n, null, typeof (TextMesh));
+				combo.GetComponent<TextMesh> ().text = StaticVariables.comboDictionary [n].comboName;
 				Child (combo, n + " limb", null, typeof (SpriteRenderer), typeof (Rigidbody2D));
 				return combo;
 			}).ToArray ();

@@ -155,4 +155,28 @@ public class BattleTests
 		Assert.Equal (0.2f, PlayerPrefs.GetFloat ("volumeBGM"), 3);
 		Assert.Contains (GUI.drawn, c => c.style == "pauseScreen");
 	}
+
+	[Fact]
+	public void AComboOfLimbsMultipliesTheDamageAndShowsItsName ()
+	{
+		var game = StartLevel1 (out _);
+		foreach (LimbBehavior limb in Object.FindObjectsOfType (typeof (LimbBehavior))) limb.limb = StaticVariables.LimbType.Arm;
+		var (x, y) = SwipeRight (true);
+		string shown = game.Run ("swipe " + x + " " + y + " right", "wait 1");
+		// Three arms make Skin & Bones (x1.5), four Costs An Arm (x2), five High Five (x3): at least 3 x 0.8 x 1.5,
+		// rounded to 4, where three limbs alone make 2.
+		Assert.Matches ("arm[345]\\(Clone\\): (Skin & Bones|Costs An Arm...|High Five)", shown);
+		Assert.Contains ("sound FXPlayer: comboFX", shown);
+		Assert.True (Enemy.health <= 46);
+	}
+
+	[Fact]
+	public void TheInfoPanelShowsTheEnemyAndATapTurnsItToThePowerUps ()
+	{
+		var game = StartLevel1 (out string shown);
+		Assert.Contains ("EnemyTitle: GEORGE", shown);
+		Assert.Contains ("EnemyTitle: POWERUPS", game.Run ("press InfoWindow"));
+		Assert.True (GameInfoWindow.GetIsDown ());
+		Assert.Contains ("EnemyTitle: GEORGE", game.Run ("press InfoWindow"));
+	}
 }
