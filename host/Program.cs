@@ -20,7 +20,7 @@ namespace Host
 			var game = new Game (scene, echo);
 			Console.Write (game.TakeOutput ());
 			string line;
-			while (!Player.QuitRequested && (line = Console.ReadLine ()) != null) {
+			while ((line = Console.ReadLine ()) != null) {
 				Console.WriteLine ("> " + line);
 				if (!game.Command (line)) break;
 				Console.Write (game.TakeOutput ());

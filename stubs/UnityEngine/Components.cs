@@ -40,7 +40,6 @@ namespace UnityEngine
 
 		public Color color = Color.white;
 		public Shader shader;
-		public Texture mainTexture;
 
 		public Material () { }
 
@@ -50,7 +49,6 @@ namespace UnityEngine
 		{
 			color = other.color;
 			shader = other.shader;
-			mainTexture = other.mainTexture;
 			textures = new Dictionary<string, Texture> (other.textures);
 		}
 
@@ -60,8 +58,6 @@ namespace UnityEngine
 		}
 
 		public void SetTexture (string property, Texture texture) { textures [property] = texture; }
-
-		public Texture GetTexture (string property) { return textures.TryGetValue (property, out Texture t) ? t : null; }
 	}
 
 	public class Renderer : Component
@@ -78,8 +74,6 @@ namespace UnityEngine
 			get { return mat ?? (mat = new Material ()); }
 			set { mat = value; }
 		}
-
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 
 		public Bounds bounds { get { return new Bounds (transform.position, Vector3.Scale (transform.lossyScale, size)); } }
 	}
@@ -98,7 +92,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Font font;
 		public int fontSize;
-		public float characterSize = 1;
 	}
 
 	public class Font : Object
@@ -122,9 +115,7 @@ namespace UnityEngine
 		public float speed = 1;
 
 		public void SetTrigger (string name) { triggers.Add (name); }
-		public void ResetTrigger (string name) { triggers.Remove (name); }
 		public void SetBool (string name, bool value) { bools [name] = value; }
-		public bool GetBool (string name) { return bools.TryGetValue (name, out bool v) && v; }
 	}
 
 	public class AudioClip : Object
@@ -140,10 +131,10 @@ namespace UnityEngine
 		float endsAt;
 
 		public AudioClip clip;
-		public bool mute, loop, playOnAwake;
-		public float volume = 1, pitch = 1;
+		public bool mute;
+		public float volume = 1;
 
-		public bool isPlaying { get { return clip != null && (loop ? endsAt > 0 : Time.realtimeSinceStartup < endsAt); } }
+		public bool isPlaying { get { return clip != null && Time.realtimeSinceStartup < endsAt; } }
 
 		public void Play ()
 		{
@@ -151,10 +142,6 @@ namespace UnityEngine
 			endsAt = Time.realtimeSinceStartup + clip.length;
 			started.Add (name + ": " + clip.name);
 		}
-
-		public void Stop () { endsAt = 0; }
-
-		public void Pause () { endsAt = 0; }
 
 		public void PlayOneShot (AudioClip clip)
 		{
@@ -183,40 +170,37 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit;
-		public int emitted;
 
-		public void Emit () { emitted++; }
+		/// <summary>Nothing is drawn, so a burst leaves no trace.</summary>
+		public void Emit () { }
 	}
 
 	public enum ForceMode2D { Force, Impulse }
 
-	/// <summary>Moved under gravity and its forces in each fixed step.</summary>
+	/// <summary>Moved under gravity and its pushes in each fixed step; asleep, it holds still.</summary>
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float gravityScale = 1, mass = 1, angularVelocity, drag;
-		public bool isKinematic;
 		bool asleep;
-
-		public void AddForce (Vector2 force) { AddForce (force, ForceMode2D.Force); }
 
 		public void AddForce (Vector2 force, ForceMode2D mode)
 		{
-			velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
+			velocity += mode == ForceMode2D.Impulse ? force : force * Time.fixedDeltaTime;
 		}
 
-		public void Sleep () { velocity = Vector2.zero; angularVelocity = 0; asleep = true; }
+		public void Sleep ()
+		{
+			velocity = Vector2.zero;
+			asleep = true;
+		}
 
 		public void WakeUp () { asleep = false; }
 
-		public void AddTorque (float torque) { angularVelocity += torque / mass; }
-
 		internal void Simulate (float dt)
 		{
-			if (isKinematic || asleep) return;
-			velocity += new Vector2 (0, -9.81f * gravityScale * dt);
+			if (asleep) return;
+			velocity += new Vector2 (0, -9.81f * dt);
 			transform.position += (Vector3)(velocity * dt);
-			transform.Rotate (0, 0, angularVelocity * dt);
 		}
 	}
 }

@@ -5,22 +5,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
-	public class GUIStyleState
-	{
-		public Texture2D background;
-		public Color textColor = Color.black;
-	}
-
 	public class GUIStyle
 	{
 		public string name = "";
 		public int fontSize;
 		public Font font;
-		public bool wordWrap;
-		public TextAnchor alignment;
-		public GUIStyleState normal = new GUIStyleState ();
 
 		public GUIStyle () { }
 
@@ -29,9 +18,6 @@ namespace UnityEngine
 			name = other.name;
 			fontSize = other.fontSize;
 			font = other.font;
-			wordWrap = other.wordWrap;
-			alignment = other.alignment;
-			normal = other.normal;
 		}
 
 		public static implicit operator GUIStyle (string name) { return GUI.skin.GetStyle (name); }
@@ -77,9 +63,6 @@ namespace UnityEngine
 		static int sliders, windows, window = -1, clickWindow = -1;
 
 		public static GUISkin skin = defaultSkin;
-		public static Color color = Color.white;
-		public static int depth;
-		public static bool enabled = true;
 
 		/// <summary>The controls drawn in this frame, then in the last whole frame.</summary>
 		public static List<Control> drawn = new List<Control> (), lastFrame = new List<Control> ();
@@ -138,7 +121,7 @@ namespace UnityEngine
 		public static bool Button (Rect r, string text, GUIStyle style)
 		{
 			Rect abs = Record ("Button", r, text, style);
-			if (click == null || !enabled || !abs.Contains (click.Value) || window != clickWindow) return false;
+			if (click == null || !abs.Contains (click.Value) || window != clickWindow) return false;
 			click = null;
 			return true;
 		}

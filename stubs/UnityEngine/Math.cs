@@ -11,15 +11,9 @@ namespace UnityEngine
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 
 		public static Vector2 zero { get { return new Vector2 (0, 0); } }
-		public static Vector2 one { get { return new Vector2 (1, 1); } }
-		public static Vector2 up { get { return new Vector2 (0, 1); } }
-		public static Vector2 right { get { return new Vector2 (1, 0); } }
 
 		public float magnitude { get { return Mathf.Sqrt (x * x + y * y); } }
-		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
-		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
-		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
@@ -47,16 +41,12 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3 (0, -1, 0); } }
-		public static Vector3 left { get { return new Vector3 (-1, 0, 0); } }
 		public static Vector3 right { get { return new Vector3 (1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
-		public static Vector3 back { get { return new Vector3 (0, 0, -1); } }
 
 		public float magnitude { get { return Mathf.Sqrt (x * x + y * y + z * z); } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
-		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
 		public void Scale (Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
@@ -163,16 +153,7 @@ namespace UnityEngine
 		public Color (float r, float g, float b) : this (r, g, b, 1) { }
 
 		public static Color white { get { return new Color (1, 1, 1); } }
-		public static Color black { get { return new Color (0, 0, 0); } }
-		public static Color red { get { return new Color (1, 0, 0); } }
-		public static Color green { get { return new Color (0, 1, 0); } }
-		public static Color blue { get { return new Color (0, 0, 1); } }
-		public static Color yellow { get { return new Color (1, 0.92f, 0.016f); } }
-		public static Color cyan { get { return new Color (0, 1, 1); } }
-		public static Color magenta { get { return new Color (1, 0, 1); } }
 		public static Color gray { get { return new Color (0.5f, 0.5f, 0.5f); } }
-		public static Color grey { get { return gray; } }
-		public static Color clear { get { return new Color (0, 0, 0, 0); } }
 
 		public static Color Lerp (Color a, Color b, float t)
 		{
@@ -182,7 +163,6 @@ namespace UnityEngine
 
 		public static bool operator == (Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
 		public static bool operator != (Color a, Color b) { return !(a == b); }
-		public static Color operator * (Color c, float d) { return new Color (c.r * d, c.g * d, c.b * d, c.a * d); }
 
 		public override bool Equals (object o) { return o is Color c && c == this; }
 		public override int GetHashCode () { return r.GetHashCode () ^ g.GetHashCode () << 2 ^ b.GetHashCode () >> 2 ^ a.GetHashCode (); }
@@ -197,8 +177,6 @@ namespace UnityEngine
 
 		public float xMin { get { return x; } }
 		public float yMin { get { return y; } }
-		public float xMax { get { return x + width; } }
-		public float yMax { get { return y + height; } }
 		public Vector2 center { get { return new Vector2 (x + width / 2, y + height / 2); } }
 
 		public bool Contains (Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
@@ -227,7 +205,6 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
 
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static int Abs (int i) { return Math.Abs (i); }
@@ -236,23 +213,16 @@ namespace UnityEngine
 		public static float Cos (float f) { return (float)Math.Cos (f); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
-		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
 		public static float Round (float f) { return (float)Math.Round (f); }
 		public static int RoundToInt (float f) { return (int)Math.Round (f); }
 		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
-		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
 		public static float Floor (float f) { return (float)Math.Floor (f); }
-		public static float Ceil (float f) { return (float)Math.Ceiling (f); }
-		public static float Min (float a, float b) { return a < b ? a : b; }
-		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static int Min (int a, int b) { return a < b ? a : b; }
-		public static int Max (int a, int b) { return a > b ? a : b; }
+		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return Clamp (v, 0, 1); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
 		public static float Repeat (float t, float length) { return t - Floor (t / length) * length; }
-		public static float PingPong (float t, float length) { t = Repeat (t, length * 2); return length - Abs (t - length); }
 		public static bool Approximately (float a, float b) { return Abs (a - b) < Max (1e-6f * Max (Abs (a), Abs (b)), 1e-5f); }
 	}
 
@@ -262,11 +232,11 @@ namespace UnityEngine
 
 		public static void InitState (int seed) { random = new System.Random (seed); }
 
+
 		public static int Range (int min, int max) { return max <= min ? min : random.Next (min, max); }
 
 		public static float Range (float min, float max) { return min + (float)random.NextDouble () * (max - min); }
 
-		public static float value { get { return (float)random.NextDouble (); } }
 
 		public static Vector3 insideUnitSphere {
 			get {

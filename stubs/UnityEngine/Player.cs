@@ -26,8 +26,6 @@ namespace UnityEngine
 		/// <summary>Where PlayerPrefs and the game's files are kept.</summary>
 		public static string DataPath = System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData), "game");
 
-		public static bool QuitRequested { get; internal set; }
-
 		/// <summary>Objects made inside build are prefabs or assets: in no scene, never awake.</summary>
 		public static T MakeAsset<T> (Func<T> build)
 		{
@@ -49,7 +47,6 @@ namespace UnityEngine
 			destroyQueue.Clear ();
 			pendingScene = null;
 			pressed = hovered = null;
-			QuitRequested = false;
 			Time.Reset ();
 			Input.Clear ();
 			GUI.Reset ();

@@ -16,21 +16,18 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float fixedDeltaTime { get { return Player.FrameStep * timeScale; } }
-		public static int frameCount { get; private set; }
 
 		internal static void Advance ()
 		{
 			deltaTime = Player.FrameStep * timeScale;
 			time += deltaTime;
 			realtimeSinceStartup += Player.FrameStep;
-			frameCount++;
 		}
 
 		internal static void Reset ()
 		{
 			timeScale = 1f;
 			time = deltaTime = realtimeSinceStartup = 0;
-			frameCount = 0;
 		}
 	}
 
@@ -38,10 +35,8 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public enum KeyCode { None, Escape, Return, Space, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
@@ -62,11 +57,9 @@ namespace UnityEngine
 		public static bool anyKeyDown { get { return down.Count > 0 || buttonDown.Any (b => b); } }
 		public static bool anyKey { get { return anyKeyDown || button.Any (b => b); } }
 
-		public static bool GetKeyDown (KeyCode key) { return down.Contains (key); }
 		public static bool GetKeyUp (KeyCode key) { return up.Contains (key); }
 		public static bool GetMouseButtonDown (int b) { return buttonDown [b]; }
 		public static bool GetMouseButtonUp (int b) { return buttonUp [b]; }
-		public static bool GetMouseButton (int b) { return button [b]; }
 
 		/// <summary>A key pressed and released in this frame.</summary>
 		public static void PressKey (KeyCode key)
@@ -96,14 +89,14 @@ namespace UnityEngine
 
 	public struct Resolution
 	{
-		public int width, height, refreshRate;
+		public int width, height;
 	}
 
 	public static class Screen
 	{
 		public static int width = 800, height = 480;
 		public static float dpi = 160;
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 	}
 
 	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, WindowsEditor, OSXEditor }
@@ -113,13 +106,10 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; }
 		public static string persistentDataPath { get { Directory.CreateDirectory (Player.DataPath); return Player.DataPath; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
 
 		public static void LoadLevel (string name) { Player.RequestScene (name); }
 
 		public static void OpenURL (string url) { Debug.Log ("Open URL: " + url); }
-
-		public static void Quit () { Player.QuitRequested = true; }
 	}
 
 	public class TextAsset : Object
@@ -213,18 +203,13 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey (string key) { return Values.ContainsKey (key); }
-		public static int GetInt (string key) { return GetInt (key, 0); }
-		public static int GetInt (string key, int fallback) { return Values.TryGetValue (key, out string v) ? int.Parse (v) : fallback; }
-		public static float GetFloat (string key) { return GetFloat (key, 0); }
-		public static float GetFloat (string key, float fallback)
+		public static int GetInt (string key) { return Values.TryGetValue (key, out string v) ? int.Parse (v) : 0; }
+		public static float GetFloat (string key)
 		{
-			return Values.TryGetValue (key, out string v) ? float.Parse (v, System.Globalization.CultureInfo.InvariantCulture) : fallback;
+			return Values.TryGetValue (key, out string v) ? float.Parse (v, System.Globalization.CultureInfo.InvariantCulture) : 0;
 		}
-		public static string GetString (string key) { return Values.TryGetValue (key, out string v) ? v : ""; }
 		public static void SetInt (string key, int value) { Set (key, value.ToString ()); }
 		public static void SetFloat (string key, float value) { Set (key, value.ToString (System.Globalization.CultureInfo.InvariantCulture)); }
-		public static void SetString (string key, string value) { Set (key, value); }
-		public static void Save () { }
 	}
 
 	public static class Debug
@@ -303,7 +288,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 
 		public static Camera main {
 			get { return GameObject.FindGameObjectWithTag ("MainCamera")?.GetComponent<Camera> (); }

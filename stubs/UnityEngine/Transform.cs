@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> children = new List<Transform> ();
@@ -39,8 +37,6 @@ namespace UnityEngine
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
-		public int childCount { get { return children.Count; } }
-
 		public Transform GetChild (int index) { return children [index]; }
 
 		public Transform Find (string name)
@@ -71,15 +67,7 @@ namespace UnityEngine
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse (parentTransform.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
-
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler (value); } }
-
-		public Vector3 up { get { return rotation * Vector3.up; } }
-
-		public Vector3 right { get { return rotation * Vector3.right; } }
-
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint (Vector3 p) { return position + rotation * Vector3.Scale (lossyScale, p); }
 
@@ -90,25 +78,13 @@ namespace UnityEngine
 			return new Vector3 (s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
 		}
 
-		public void Rotate (Vector3 euler) { Rotate (euler, Space.Self); }
+		/// <summary>Turns about the object's own axes.</summary>
+		public void Rotate (Vector3 euler) { localRotation = localRotation * Quaternion.Euler (euler); }
 
-		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z), Space.Self); }
+		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z)); }
 
-		public void Rotate (Vector3 euler, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler (euler);
-			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
-
-		public void Translate (Vector3 move) { Translate (move, Space.Self); }
-
-		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z), Space.Self); }
-
-		public void Translate (Vector3 move, Space relativeTo)
-		{
-			position += relativeTo == Space.Self ? rotation * move : move;
-		}
+		/// <summary>Moves along the object's own axes.</summary>
+		public void Translate (float x, float y, float z) { position += rotation * new Vector3 (x, y, z); }
 
 		public void RotateAround (Vector3 point, Vector3 axis, float angle)
 		{
