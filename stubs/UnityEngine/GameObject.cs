@@ -52,8 +52,6 @@ namespace UnityEngine
 			if (was != activeInHierarchy) Player.ActiveChanged (this, !was);
 		}
 
-		public bool CompareTag (string t) { return tag == t; }
-
 		public T AddComponent<T> () where T : Component { return (T)AddComponent (typeof (T)); }
 
 		public Component AddComponent (Type type)
@@ -78,8 +76,6 @@ namespace UnityEngine
 		public Component GetComponent (Type type) { return components.FirstOrDefault (c => !c.destroyed && type.IsInstanceOfType (c)); }
 
 		public T[] GetComponents<T> () { return components.Where (c => !c.destroyed).OfType<T> ().ToArray (); }
-
-		public T GetComponentInChildren<T> () { return GetComponentsInChildren<T> ().FirstOrDefault (); }
 
 		public T[] GetComponentsInChildren<T> () { return GetComponentsInChildren<T> (false); }
 
@@ -115,8 +111,6 @@ namespace UnityEngine
 		}
 
 		public static GameObject FindGameObjectWithTag (string tag) { return FindGameObjectsWithTag (tag).FirstOrDefault (); }
-
-		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag (tag); }
 
 		public static GameObject[] FindGameObjectsWithTag (string tag)
 		{
@@ -206,20 +200,15 @@ namespace UnityEngine
 
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 
-		public bool CompareTag (string t) { return owner.tag == t; }
-
 		public T GetComponent<T> () { return owner.GetComponent<T> (); }
 
 		public Component GetComponent (Type type) { return owner.GetComponent (type); }
 
 		public T[] GetComponents<T> () { return owner.GetComponents<T> (); }
 
-		public T GetComponentInChildren<T> () { return owner.GetComponentInChildren<T> (); }
-
 		public T[] GetComponentsInChildren<T> () { return owner.GetComponentsInChildren<T> (); }
 
 		public T[] GetComponentsInChildren<T> (bool includeInactive) { return owner.GetComponentsInChildren<T> (includeInactive); }
-
 		public void SendMessage (string method) { owner.SendMessage (method); }
 	}
 
@@ -235,8 +224,6 @@ namespace UnityEngine
 				if (awoken && gameObject.activeInHierarchy) Player.Send (this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -251,8 +238,6 @@ namespace UnityEngine
 			c.Step ();
 			return c;
 		}
-
-		public void StopCoroutine (Coroutine routine) { routine?.Stop (); }
 
 		public void StopAllCoroutines ()
 		{
@@ -272,14 +257,5 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T> () where T : ScriptableObject { return (T)CreateInstance (typeof (T)); }
-
-		public static ScriptableObject CreateInstance (Type type)
-		{
-			var o = (ScriptableObject)Activator.CreateInstance (type, true);
-			Player.Send (o, "Awake");
-			Player.Send (o, "OnEnable");
-			return o;
-		}
 	}
 }

@@ -50,12 +50,6 @@ namespace UnityEngine
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
 		public void Scale (Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
-		public static Vector3 MoveTowards (Vector3 a, Vector3 b, float step)
-		{
-			Vector3 d = b - a;
-			float m = d.magnitude;
-			return m <= step || m == 0 ? b : a + d / m * step;
-		}
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }

@@ -17,8 +17,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID () { return id; }
-
 		static bool IsNull (Object o) { return ReferenceEquals (o, null) || o.destroyed; }
 
 		public static bool operator == (Object a, Object b)
@@ -44,8 +42,6 @@ namespace UnityEngine
 			if (IsNull (obj)) return;
 			Player.DestroyLater (obj, delay);
 		}
-
-		public static void DestroyImmediate (Object obj) { if (!IsNull (obj)) Player.DestroyNow (obj); }
 
 		public static void DontDestroyOnLoad (Object obj)
 		{
@@ -85,10 +81,6 @@ namespace UnityEngine
 			clone.id = nextId++;
 			return clone;
 		}
-
-		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType (typeof (T)); }
-
-		public static Object FindObjectOfType (Type type) { return FindObjectsOfType (type).FirstOrDefault (); }
 
 		public static Object[] FindObjectsOfType (Type type)
 		{

@@ -22,8 +22,6 @@ namespace UnityEngine.Events
 
 		public void AddListener (UnityAction action) { listeners.Add (action); }
 
-		public void RemoveAllListeners () { listeners.Clear (); }
-
 		public void Invoke () { foreach (UnityAction a in listeners.ToArray ()) a (); }
 	}
 }
