@@ -150,6 +150,8 @@ namespace Host
 				Show ("text " + t.name, t.text.Length == 0 ? "" : t.name + ": " + t.text.Replace ("\n", " "));
 			foreach (UnityEngine.UI.Text t in UnityEngine.Object.FindObjectsOfType (typeof (UnityEngine.UI.Text)))
 				Show ("ui text " + t.name, t.text.Length == 0 ? "" : t.name + ": " + t.text.Replace ("\n", " "));
+			foreach (GUITexture t in UnityEngine.Object.FindObjectsOfType (typeof (GUITexture)))
+				Show ("picture " + t.name, t.texture == null ? "" : t.name + " shows " + t.texture.name);
 			foreach (string s in AudioSource.started) output.AppendLine ("sound " + s);
 			AudioSource.started.Clear ();
 			Show ("board", BoardText ());

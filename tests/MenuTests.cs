@@ -22,6 +22,7 @@ public class MenuTests
 		string shown = game.Run ("click startButton", "click playButton");
 		Assert.Contains ("[Level 0-10]\n", shown);
 		Assert.Contains ("[Level 1-10] locked", shown);
+		Assert.Contains ("scene: LimbJournalScreen", game.Run ("click collectionButton"));
 		Assert.Contains ("[Level 2-10] locked", shown);
 		Assert.Contains ("[Level 9-10] locked", shown);
 	}
@@ -41,7 +42,18 @@ public class MenuTests
 		Assert.Contains ("scene: CreditsScreen", credits);
 		Assert.Contains ("Name: The Team", credits);
 		Assert.Contains ("QA Right: QA Tester Two", credits);
+		Assert.Contains ("Background shows backgroundTexture", credits);
 		Assert.Contains ("scene: StartScreen", game.Run ("click backButton"));
+	}
+
+	[Fact]
+	public void BeatingTheBossLeadsToTheEndGameCredits ()
+	{
+		var game = Battle.StartLevel (9, out _);
+		Battle.Enemy.StartCoroutine (Battle.Enemy.TakeDamage (250));
+		Assert.Contains ("Button creditsButton", game.Run ("wait 15"));
+		Assert.Contains ("scene: CreditsScreen", game.Run ("click creditsButton"));
+		Assert.Contains ("Background shows wonBackgroundTextures0", game.Run ("wait 5"));
 	}
 
 	[Fact]
