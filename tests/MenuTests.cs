@@ -93,7 +93,9 @@ public class MenuTests
 	public void TheDummyLevelShowsItsNoticeAndGoesBackToLevelSelection ()
 	{
 		var game = Play.Start ("DummyLevel");
-		Assert.Contains ("Button levelButton", game.TakeOutput ());
+		string shown = game.TakeOutput ();
+		Assert.Contains ("Box box \"This is a Dummy Level Please go back to Level Select\"", shown);
+		Assert.Contains ("Button levelButton", shown);
 		Assert.Contains ("scene: LevelSelectionScreen", game.Run ("click levelButton"));
 	}
 }

@@ -52,7 +52,7 @@ namespace UnityEngine
 			public Rect rect;
 			internal int window;
 
-			public override string ToString () { return kind + " " + style + (string.IsNullOrWhiteSpace (text) ? "" : " \"" + text + "\""); }
+			public override string ToString () { return kind + " " + style + (string.IsNullOrWhiteSpace (text) ? "" : " \"" + text.Replace ("\n", " ") + "\""); }
 		}
 
 		public delegate void WindowFunction (int id);
