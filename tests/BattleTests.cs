@@ -179,4 +179,27 @@ public class BattleTests
 		Assert.True (GameInfoWindow.GetIsDown ());
 		Assert.Contains ("EnemyTitle: GEORGE", game.Run ("press InfoWindow"));
 	}
+
+	[Theory]
+	[InlineData (1, "ClearRowAttack")]
+	[InlineData (2, "ClearColumnAttack")]
+	[InlineData (3, "ClearSawTooth")]
+	[InlineData (4, "ClearRandomSquare")]
+	[InlineData (5, "DeadRandomBlocks")]
+	[InlineData (6, "ClearCrossAttack")]
+	[InlineData (7, "ClearRandomBlocks")]
+	[InlineData (8, "BossAttack")]
+	[InlineData (9, "BossAttack")]
+	public void EachLevelsEnemyAttacksTheBoardWithItsOwnAttackWhenItsCountRunsOut (int level, string attack)
+	{
+		var game = StartLevel (level, out _);
+		Assert.Equal (attack, Enemy.GetComponent<EnemyAttackBehavior> ().GetType ().Name);
+		for (int turn = Enemy.attackEvery; turn > 0; turn--) {
+			var (x, y) = SwipeRight (false);
+			game.Run ("swipe " + x + " " + y + " right", "wait 2");
+		}
+		game.Run ("wait 4");
+		Assert.Equal (1, GamePlayScript.numEnemyAttack);
+		Assert.True (Board.CountBlocksOnBoard () < 36 || Colours ().Cast<StaticVariables.BlockColor> ().Contains (StaticVariables.BlockColor.Dead));
+	}
 }
