@@ -97,21 +97,31 @@ public class MatchTests
 		Assert.Equal (0, refill.GetMatchCount ());
 	}
 
-	[Fact]
-	public void AQueuedPowerUpArrivesWithTheRefillAndClearingItClearsItsColour ()
+	[Theory]
+	[InlineData (typeof (ClearAllOfOneColorPowerup))]
+	[InlineData (typeof (GiantLimbPowerup))]
+	[InlineData (typeof (IncreasedDamagePowerup))]
+	public void AQueuedPowerUpArrivesWithTheRefillAndClearingItDoesItsEffect (System.Type kind)
 	{
 		var game = StartLevel (3, out _);
 		var (x, y) = SwipeRight (true);
 		game.Run ("swipe " + x + " " + y + " right", "wait 4");
-		Powerup.AddPowerupToList (typeof (ClearAllOfOneColorPowerup));
+		Powerup.AddPowerupToList (kind);
 		Board.GetComponent<SpawnBlockAbstract> ().AddToMatchCount (20);
 		game.Run ("wait 6");
 		TopLevelBlock powerup = Board.mainBoard.Cast<Transform> ().Where (t => t != null).Select (t => t.GetComponent<TopLevelBlock> ())
-			.Single (b => b is ClearAllOfOneColorPowerup);
+			.Single (b => b.GetType () == kind);
 		BlockColor colour = powerup.col;
+		LimbType limb = powerup.GetComponent<LimbBehavior> ().limb;
 		CheckBoardMatchEvent.clearMatchList = new List<List<TopLevelBlock>> { new List<TopLevelBlock> { powerup } };
 		new ClearMatchesEvent ().Run ();
 		game.Run ("wait 3");
-		Assert.DoesNotContain (Board.mainBoard.Cast<Transform> (), t => t != null && t.GetComponent<TopLevelBlock> ().col == colour);
+		IEnumerable<Transform> left = Board.mainBoard.Cast<Transform> ().Where (t => t != null);
+		if (kind == typeof (ClearAllOfOneColorPowerup))
+			Assert.DoesNotContain (left, t => t.GetComponent<TopLevelBlock> ().col == colour);
+		else if (kind == typeof (GiantLimbPowerup))
+			Assert.DoesNotContain (left, t => t.GetComponent<LimbBehavior> ().limb == limb);
+		else
+			Assert.Equal (1.5f, BattleController.defaultComboMultiplier);
 	}
 }
