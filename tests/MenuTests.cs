@@ -85,8 +85,15 @@ public class MenuTests
 	public void ShareOpensTheTweetAddress ()
 	{
 		var game = Play.Start ();
-		game.Run ("press Share");
-		Assert.Contains (game.Log, l => l.StartsWith ("Open URL: http://twitter.com/intent/tweet?text=%23LimbsGame%20I%20am%20playing%20Limbs%21&lang=en"));
+		var printed = new System.IO.StringWriter ();
+		System.IO.TextWriter console = System.Console.Out;
+		System.Console.SetOut (printed);
+		try {
+			game.Run ("press Share");
+		} finally {
+			System.Console.SetOut (console);
+		}
+		Assert.Equal ("open URL http://twitter.com/intent/tweet?text=%23LimbsGame%20I%20am%20playing%20Limbs%21&lang=en", printed.ToString ().Trim ());
 	}
 
 	[Fact]

@@ -109,7 +109,8 @@ namespace UnityEngine
 
 		public static void LoadLevel (string name) { Player.RequestScene (name); }
 
-		public static void OpenURL (string url) { Debug.Log ("Open URL: " + url); }
+		/// <summary>No browser here: the address is printed.</summary>
+		public static void OpenURL (string url) { Console.WriteLine ("open URL " + url); }
 	}
 
 	public class TextAsset : Object
