@@ -29,7 +29,7 @@ public class Level2 : AbstractLevel
 
 		hasPowerUpSpawns = false;
 		// the string of the attack sound that will be played when the appropriate attack occurs
-		enemyString = "SpiderBat";
+		enemyString = "spiderBat";
 		eBehavior = enemy.AddComponent<EnemyBehavior>();
 		eBehavior.attackEvery = 3;
 		eBehavior.difficulty = StaticVariables.EnemyDifficulty.Easy;

@@ -202,4 +202,12 @@ public class BattleTests
 		Assert.Equal (1, GamePlayScript.numEnemyAttack);
 		Assert.True (Board.CountBlocksOnBoard () < 36 || Colours ().Cast<StaticVariables.BlockColor> ().Contains (StaticVariables.BlockColor.Dead));
 	}
+
+	[Fact]
+	public void Level2sSpiderBatCriesOutWhenHit ()
+	{
+		var game = StartLevel (2, out _);
+		var (x, y) = SwipeRight (true);
+		Assert.Contains ("sound FXPlayer: getHitSFX", game.Run ("swipe " + x + " " + y + " right", "wait 2"));
+	}
 }
