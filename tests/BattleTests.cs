@@ -82,9 +82,11 @@ public class BattleTests
 		Enemy.StartCoroutine (Enemy.TakeDamage (50));
 		string shown = game.Run ("wait 15");
 		Assert.Contains ("Die", GameObject.FindGameObjectWithTag ("Enemy").GetComponent<Animator> ().triggers);
-		Assert.Contains ("Window winScreen", shown);
+		Assert.Contains ("Window winScreen\n  Button nextLevelButton\n  Button collectionButton\n  Button menuButton", shown);
 		Assert.True (StaticVariables.levelsUnlocked [2]);
 		Assert.Equal (1, PlayerPrefs.GetInt ("level2"));
+		// Level 1's limb is journal slot 8.
+		Assert.Equal (1, PlayerPrefs.GetInt ("limb8"));
 	}
 
 	[Fact]
@@ -138,6 +140,7 @@ public class BattleTests
 		Leave ((0, 0, StaticVariables.BlockColor.Yellow), (1, 0, StaticVariables.BlockColor.Blue));
 		Board.CheckForLoseCondition ();
 		Assert.Contains ("Window loseScreen", game.Run ("wait 1"));
+		Assert.Contains ("\"winlose\":\"Lost\"", System.IO.File.ReadAllText (System.IO.Path.Combine (Player.DataPath, "mixpanel.log")));
 		game.Run ("click restartButton");
 		Assert.Equal (36, Board.CountBlocksOnBoard ());
 		Assert.Equal (50, Enemy.health);

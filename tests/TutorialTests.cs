@@ -63,7 +63,10 @@ public class TutorialTests
 	{
 		var game = StartTutorial ();
 		game.Run ("tap -3 0", "wait 1", "tap -3 0");
+		Player.Broadcast ("OnApplicationPause", true);
 		Assert.Contains ("scene: StartScreen", game.Run ("press Pause_Icon", "click menuButton"));
-		Assert.Contains ("\"event\":\"Quit Tutorial\"", System.IO.File.ReadAllText (System.IO.Path.Combine (Player.DataPath, "mixpanel.log")));
+		string recorded = System.IO.File.ReadAllText (System.IO.Path.Combine (Player.DataPath, "mixpanel.log"));
+		Assert.Contains ("\"event\":\"Paused Tutorial\"", recorded);
+		Assert.Contains ("\"event\":\"Quit Tutorial\"", recorded);
 	}
 }
