@@ -24,7 +24,7 @@ public partial class BoardBehavior
 
     /// <summary>
     /// Clears every match in CheckBoardMatchEvent.clearMatchList: each match is one combo, its blocks' limbs
-    /// hit the enemy; then the blocks that power-ups added go too, and gravity brings the next check.
+    /// hit the enemy; then the blocks that power-ups added attack too, and gravity brings the next check.
     /// </summary>
     protected virtual IEnumerator ClearMatch()
     {
@@ -54,41 +54,18 @@ public partial class BoardBehavior
         {
             numMatchesClearing++;
             GamePlayScript.numTotalMatches++;
-            foreach (TopLevelBlock block in match)
-            {
-                battleController.lastCombo.Add(block.GetComponent<LimbBehavior>().limb);
-                ClearBlock(block);
-            }
             blocksCleared += match.Count;
-
-            int damage = battleController.OnMatch();
-            if (battleController.comboNameString != string.Empty)
-            {
-                GlobalQueue.Enqueue(new SoundEvent("ComboFX"), GlobalQueue.soundQueue);
-                gameObject.GetComponent<SpawnThrownLimb>().ThrowComboAcrossScreen(battleController.comboNameString);
-            }
-            else
-            {
-                GlobalQueue.Enqueue(new SoundEvent("MatchFX"), GlobalQueue.soundQueue);
-            }
-            StartCoroutine(PlayVOSoundMatch(match.Count));
-
-            List<LimbType> thrown = new List<LimbType>(ClearMatchesEvent.throwLimbList);
-            ClearMatchesEvent.throwLimbList.Clear();
-            isThrowingLimbs = true;
-            yield return StartCoroutine(ThrowLimbs(thrown, damage / (float)thrown.Count));
-            isThrowingLimbs = false;
+            yield return StartCoroutine(AttackWith(match));
         }
 
-        foreach (TopLevelBlock block in addToClearMatchList)
-        {
-            if (block != null && !block.isBeingCleared)
-            {
-                ClearBlock(block);
-                blocksCleared++;
-            }
-        }
+        // The blocks the power-ups added attack as well.
+        List<TopLevelBlock> added = addToClearMatchList.FindAll(block => block != null && !block.isBeingCleared);
         addToClearMatchList.Clear();
+        if (added.Count > 0)
+        {
+            blocksCleared += added.Count;
+            yield return StartCoroutine(AttackWith(added));
+        }
 
         spawnBlockAbstract.AddToMatchCount(blocksCleared);
         GamePlayScript.numBlockClear += blocksCleared;
@@ -100,10 +77,35 @@ public partial class BoardBehavior
         GlobalQueue.Enqueue(new SidewardGravityEvent(), GlobalQueue.gravityQueue);
     }
 
-    void ClearBlock(TopLevelBlock block)
+    /// <summary>
+    /// Clears the blocks and throws their limbs at the enemy as one combo.
+    /// </summary>
+    IEnumerator AttackWith(List<TopLevelBlock> blocks)
     {
-        StartCoroutine(block.RunDestroyRoutine());
-        StartCoroutine(MyPoolManager.PlayBlockEffect(block.transform.position, "blockClearEffect"));
+        foreach (TopLevelBlock block in blocks)
+        {
+            battleController.lastCombo.Add(block.GetComponent<LimbBehavior>().limb);
+            StartCoroutine(block.RunDestroyRoutine());
+            StartCoroutine(MyPoolManager.PlayBlockEffect(block.transform.position, "blockClearEffect"));
+        }
+
+        int damage = battleController.OnMatch();
+        if (battleController.comboNameString != string.Empty)
+        {
+            GlobalQueue.Enqueue(new SoundEvent("ComboFX"), GlobalQueue.soundQueue);
+            gameObject.GetComponent<SpawnThrownLimb>().ThrowComboAcrossScreen(battleController.comboNameString);
+        }
+        else
+        {
+            GlobalQueue.Enqueue(new SoundEvent("MatchFX"), GlobalQueue.soundQueue);
+        }
+        StartCoroutine(PlayVOSoundMatch(blocks.Count));
+
+        List<LimbType> thrown = new List<LimbType>(ClearMatchesEvent.throwLimbList);
+        ClearMatchesEvent.throwLimbList.Clear();
+        isThrowingLimbs = true;
+        yield return StartCoroutine(ThrowLimbs(thrown, damage / (float)thrown.Count));
+        isThrowingLimbs = false;
     }
 
     /// <summary>

@@ -113,15 +113,18 @@ public class MatchTests
 			.Single (b => b.GetType () == kind);
 		BlockColor colour = powerup.col;
 		LimbType limb = powerup.GetComponent<LimbBehavior> ().limb;
+		float health = Enemy.health;
 		CheckBoardMatchEvent.clearMatchList = new List<List<TopLevelBlock>> { new List<TopLevelBlock> { powerup } };
 		new ClearMatchesEvent ().Run ();
 		game.Run ("wait 3");
 		IEnumerable<Transform> left = Board.mainBoard.Cast<Transform> ().Where (t => t != null);
+		// The blocks a power-up adds attack with it: more than its own one limb's damage.
 		if (kind == typeof (ClearAllOfOneColorPowerup))
 			Assert.DoesNotContain (left, t => t.GetComponent<TopLevelBlock> ().col == colour);
 		else if (kind == typeof (GiantLimbPowerup))
 			Assert.DoesNotContain (left, t => t.GetComponent<LimbBehavior> ().limb == limb);
 		else
 			Assert.Equal (1.5f, BattleController.defaultComboMultiplier);
+		Assert.True (health - Enemy.health >= (kind == typeof (IncreasedDamagePowerup) ? 1 : 3));
 	}
 }
