@@ -39,7 +39,7 @@ namespace Host
 			return s;
 		}
 
-		/// <summary>Runs one command; false for quit or an unknown command.</summary>
+		/// <summary>Runs one command and the frames after it; false once the player quits.</summary>
 		public bool Command (string line)
 		{
 			string[] w = line.Trim ().Split (' ', StringSplitOptions.RemoveEmptyEntries);
