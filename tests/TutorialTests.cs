@@ -69,4 +69,18 @@ public class TutorialTests
 		Assert.Contains ("\"event\":\"Paused Tutorial\"", recorded);
 		Assert.Contains ("\"event\":\"Quit Tutorial\"", recorded);
 	}
+
+	[Fact]
+	public void TheFirstStepLetsThroughOnlyTheBlockAndDirectionItNames ()
+	{
+		var game = StartTutorial ();
+		string shown = "";
+		for (int i = 0; i < 20 && !shown.Contains ("Move blocks around by swiping them."); i++) shown += game.Run ("tap -3 0", "wait 1");
+		game.Run ("wait 3");
+		string board = Host.Game.BoardText ();
+		game.Run ("swipe 3 3 right", "wait 1", "swipe 0 5 down", "wait 1");
+		Assert.Equal (board, Host.Game.BoardText ());
+		Assert.Contains ("Text: Try matching 3 blocks of the same color.", game.Run ("swipe 0 5 right", "wait 2"));
+		Assert.NotEqual (board, Host.Game.BoardText ());
+	}
 }
