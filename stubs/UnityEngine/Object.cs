@@ -1,10 +1,7 @@
-// Stand-in for the Unity engine (not Unity's code): objects, components and the destroyed-is-null rule,
+// Stand-in for the Unity engine (not Unity's code): Object, with Instantiate, Destroy and the destroyed-is-null rule,
 // written from what the game's scripts call.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
