@@ -1,7 +1,6 @@
 // The host's scenes: for each scene name the scripts load, the objects that the scripts look up, each with its
 // name, tag, components and the inspector values they read, and blank art. No Unity scene files are involved.
 using System;
-using System.Collections;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;

@@ -75,6 +75,8 @@ public class MenuTests
 		var game = Play.Start ();
 		game.Run ("click startButton", "click settingsButton", "click soundButton", "slider 1 0.3", "slider 2 0.1", "click menuButton");
 		Assert.True (GameObject.FindGameObjectWithTag ("FXPlayer").GetComponent<AudioSource> ().mute);
+		game.Run ("click settingsButton", "press MuteMusicButton");
+		Assert.True (GameObject.FindGameObjectWithTag ("BGMPlayer").GetComponent<AudioSource> ().mute);
 		SoundManager.volumeFX = SoundManager.volumeBGM = 1;
 		Play.Start ("Boot", Player.DataPath);
 		Assert.Equal (0.3f, SoundManager.volumeFX, 3);
