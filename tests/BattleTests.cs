@@ -213,4 +213,20 @@ public class BattleTests
 		var (x, y) = SwipeRight (true);
 		Assert.Contains ("sound FXPlayer: getHitSFX", game.Run ("swipe " + x + " " + y + " right", "wait 2"));
 	}
+
+	[Fact]
+	public void ASwipeMovesABlockIntoAnEmptyCellBesideIt ()
+	{
+		var game = StartLevel1 (out _);
+		var (mx, my) = SwipeRight (true);
+		game.Run ("swipe " + mx + " " + my + " right", "wait 4");
+		var cell = Enumerable.Range (0, 5).SelectMany (x => Enumerable.Range (0, 6).Select (y => (x, y)))
+			.First (c => Board.mainBoard [c.x, c.y] != null && Board.mainBoard [c.x + 1, c.y] == null);
+		Transform block = Board.mainBoard [cell.x, cell.y];
+		int counter = Enemy.attackCounter;
+		game.Run ("swipe " + cell.x + " " + cell.y + " right", "wait 3");
+		Assert.Equal (cell.x + 1, (int)block.GetComponent<TopLevelBlock> ().boardPosn.x);
+		Assert.Same (block, Board.mainBoard [cell.x + 1, (int)block.GetComponent<TopLevelBlock> ().boardPosn.y]);
+		Assert.Equal (counter - 1, Enemy.attackCounter);
+	}
 }
