@@ -11,11 +11,7 @@ public class CombatTextBehavior : MonoBehaviour
 
 	void Start()
 	{
-		GameObject enemy = GameObject.FindGameObjectWithTag("Enemy");
-		if (enemy != null)
-		{
-			enemyPos = enemy.transform.position;
-		}
+		enemyPos = GameObject.FindGameObjectWithTag("Enemy").transform.position;
 	}
 
 	public IEnumerator CombatDamageText(float damage)

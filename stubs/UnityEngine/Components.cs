@@ -16,16 +16,7 @@ namespace UnityEngine
 		public virtual int height { get; set; } = 64;
 	}
 
-	public class Texture2D : Texture
-	{
-		public Texture2D () { }
-
-		public Texture2D (int width, int height)
-		{
-			this.width = width;
-			this.height = height;
-		}
-	}
+	public class Texture2D : Texture { }
 
 	public class RenderTexture : Texture { }
 
@@ -40,17 +31,6 @@ namespace UnityEngine
 
 		public Color color = Color.white;
 		public Shader shader;
-
-		public Material () { }
-
-		public Material (Shader shader) { this.shader = shader; }
-
-		public Material (Material other)
-		{
-			color = other.color;
-			shader = other.shader;
-			textures = new Dictionary<string, Texture> (other.textures);
-		}
 
 		public void SetColor (string property, Color value)
 		{

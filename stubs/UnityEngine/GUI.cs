@@ -11,15 +11,6 @@ namespace UnityEngine
 		public int fontSize;
 		public Font font;
 
-		public GUIStyle () { }
-
-		public GUIStyle (GUIStyle other)
-		{
-			name = other.name;
-			fontSize = other.fontSize;
-			font = other.font;
-		}
-
 		public static implicit operator GUIStyle (string name) { return GUI.skin.GetStyle (name); }
 	}
 
