@@ -75,6 +75,10 @@ namespace Host
 				GUI.slider = int.Parse (w [1]) - 1;
 				GUI.sliderValue = float.Parse (w [2], CultureInfo.InvariantCulture);
 				break;
+			case "pause":
+			case "resume":
+				Player.Broadcast ("OnApplicationPause", w [0] == "pause");
+				break;
 			case "quit":
 				Player.Broadcast ("OnApplicationQuit");
 				return false;
@@ -143,7 +147,7 @@ namespace Host
 		public void Report ()
 		{
 			Show ("scene", "scene: " + Application.loadedLevelName);
-			Show ("gui", string.Join ("\n", GUI.drawn.Where (c => c.kind != "Texture").Select (c => "  " + c)));
+			Show ("gui", string.Join ("\n", GUI.drawn.Select (c => "  " + c)));
 			Show ("ui", string.Join ("\n", UnityEngine.Object.FindObjectsOfType (typeof (UnityEngine.UI.Button)).Cast<UnityEngine.UI.Button> ()
 				.Select (b => "  [" + (b.GetComponent<UnityEngine.UI.Image> ()?.sprite?.name ?? b.name) + (b.interactable ? "]" : "] locked"))));
 			foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType (typeof (TextMesh)))
@@ -166,7 +170,8 @@ namespace Host
 			if (text.Length > 0) output.AppendLine (text);
 		}
 
-		/// <summary>The board, top row first: each cell its colour's letter and its limb's, or dots where it is empty.</summary>
+		/// <summary>The board, top row first: each cell its colour's letter (lower case where the block can't be selected)
+		/// and its limb's, a * after a power-up, or dots where the cell is empty.</summary>
 		public static string BoardText ()
 		{
 			BoardBehavior board = Board;
@@ -179,7 +184,8 @@ namespace Host
 					TopLevelBlock b = t == null ? null : t.GetComponent<TopLevelBlock> ();
 					if (b == null) { sb.Append (".. "); continue; }
 					LimbBehavior limb = t.GetComponent<LimbBehavior> ();
-					sb.Append (b.col.ToString () [0]).Append (limb == null ? '-' : "-alth" [(int)limb.limb]).Append (' ');
+					char colour = b.col.ToString () [0];
+					sb.Append (b.canBeSelected ? colour : char.ToLower (colour)).Append (limb == null ? '-' : "-alth" [(int)limb.limb]).Append (b is Powerup ? '*' : ' ');
 				}
 				sb.Append ('\n');
 			}

@@ -98,7 +98,7 @@ namespace Host
 			Obj ("Pause_Icon", null, typeof (SpriteRenderer), typeof (BoxCollider), typeof (PauseButtonScript)).transform.position = new Vector3 (-1f, 7.5f, 0);
 			GameObject lak = Obj ("LAK", "LAK", typeof (SpriteRenderer), typeof (Animator), typeof (LakBehavior));
 			lak.transform.position = new Vector3 (-2f, 1f, 0);
-			Child (lak, "LAKText", null, typeof (TextMesh));
+			Child (lak, "LAKText", null, typeof (TextMesh), typeof (MeshRenderer));
 			if (tutorial) {
 				Obj ("LakText", null, typeof (TextMesh), typeof (MeshRenderer));
 				Obj ("Text", null, typeof (RectTransform), typeof (UnityEngine.UI.Text));
@@ -128,7 +128,7 @@ namespace Host
 			art.blocksInDanger = Obj ("BlockInDanger", "BlockWarning", typeof (SpriteRenderer));
 			art.powerupOverlay = Obj ("PowerupOverlay", null, typeof (ParticleSystem)).GetComponent<ParticleSystem> ();
 			art.lak = Obj ("LAK", "LAK", typeof (SpriteRenderer), typeof (Animator), typeof (LakBehavior));
-			Child (art.lak, "LAKText", null, typeof (TextMesh));
+			Child (art.lak, "LAKText", null, typeof (TextMesh), typeof (MeshRenderer));
 			art.pointingAnimation = Obj ("PointingAnimation", "PointingAnimation", typeof (SpriteRenderer));
 			art.swipingAnimation = Obj ("SwipingAnimation", "PointingAnimation", typeof (SpriteRenderer));
 			art.totalBlackout = Obj ("TotalBlackout", null, typeof (SpriteRenderer));

@@ -133,6 +133,8 @@ public class SwipeEvent : GameLogicEvent
     // enemy counter drops only when enemyAvailable.
     if (swapped)
     {
+      GamePlayScript.numTotalSwaps++;
+      GlobalQueue.Enqueue(new CheckForResultOfSwapEvent(), GlobalQueue.gameLogicQueue);
       GlobalQueue.Enqueue(new SoundEvent("BlockSwapFX"), GlobalQueue.soundQueue);
 
       if (this._boardBehavior is TutBoardBehavior)

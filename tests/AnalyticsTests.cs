@@ -36,8 +36,14 @@ public class AnalyticsTests
 	public void LeavingABattleSendsItsGameplayStatistics ()
 	{
 		var game = StartLevel (1, out _);
-		game.Run (Swipes ((block, dir) => true).First (), "wait 4", "press Pause_Icon", "click menuButton");
+		var (x, y) = SwipeRight (false);
+		game.Run ("swipe " + x + " " + y + " right", "wait 5");
+		(x, y) = SwipeRight (true);
+		game.Run ("swipe " + x + " " + y + " right", "wait 5", "press Pause_Icon", "click menuButton");
 		JsonData gameplay = Last ("Gameplay");
+		Assert.Equal (2, (int)gameplay ["totalSwaps"]);
+		Assert.Equal (1, (int)gameplay ["totalSwapMatch"]);
+		Assert.Equal (1, (int)gameplay ["totalSwapNonMatch"]);
 		Assert.Equal ("Boss 1", (string)gameplay ["level"]);
 		Assert.Equal ("Left", (string)gameplay ["winlose"]);
 		Assert.Equal (GamePlayScript.numTotalMatches, (int)gameplay ["totalMatches"]);
@@ -74,7 +80,7 @@ public class AnalyticsTests
 	{
 		var game = StartLevel (1, out _);
 		Enemy.StartCoroutine (Enemy.TakeDamage (50));
-		game.Run ("wait 15");
+		game.Run ("wait 15", "tap 10 10", "wait 3");
 		Assert.Equal ("Won", (string)Last ("Gameplay") ["winlose"]);
 		Assert.NotNull (Last ("Boss1Completed"));
 	}
@@ -83,8 +89,7 @@ public class AnalyticsTests
 	public void PausingAndQuittingTheGameSendTheirEventsWithTheSessionLength ()
 	{
 		var game = Play.Start ();
-		game.Run ("wait 2");
-		Player.Broadcast ("OnApplicationPause", true);
+		game.Run ("wait 2", "pause");
 		Assert.True (Number (Last ("Paused Limbs") ["Total session length"]) > 2);
 		Assert.StartsWith ("00:00:", (string)Last ("appClosed") ["playTime"]);
 		game.Run ("quit");

@@ -80,13 +80,18 @@ public class BattleTests
 	{
 		var game = StartLevel1 (out _);
 		Enemy.StartCoroutine (Enemy.TakeDamage (50));
-		string shown = game.Run ("wait 15");
+		game.Run ("wait 15");
 		Assert.Contains ("Die", GameObject.FindGameObjectWithTag ("Enemy").GetComponent<Animator> ().triggers);
+		// Level 1's limb, journal slot 8, pops up beside LAK and goes after a click; then the win window opens.
+		GameObject reward = GameObject.Find ("Journal part 8(Clone)");
+		Assert.True (reward.activeSelf);
+		string shown = game.Run ("tap 10 10", "wait 3");
+		Assert.False (reward.activeSelf);
 		Assert.Contains ("Window winScreen\n  Button nextLevelButton\n  Button collectionButton\n  Button menuButton", shown);
 		Assert.True (StaticVariables.levelsUnlocked [2]);
 		Assert.Equal (1, PlayerPrefs.GetInt ("level2"));
-		// Level 1's limb is journal slot 8.
 		Assert.Equal (1, PlayerPrefs.GetInt ("limb8"));
+		Assert.DoesNotContain (game.Log, line => line.StartsWith ("Exception:"));
 	}
 
 	[Fact]

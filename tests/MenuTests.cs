@@ -51,7 +51,7 @@ public class MenuTests
 	{
 		var game = Battle.StartLevel (9, out _);
 		Battle.Enemy.StartCoroutine (Battle.Enemy.TakeDamage (250));
-		Assert.Contains ("Button creditsButton", game.Run ("wait 15"));
+		Assert.Contains ("Button creditsButton", game.Run ("wait 15", "tap 10 10", "wait 3"));
 		Assert.Contains ("scene: CreditsScreen", game.Run ("click creditsButton"));
 		Assert.Contains ("Background shows wonBackgroundTextures0", game.Run ("wait 5"));
 	}
@@ -67,6 +67,11 @@ public class MenuTests
 		Assert.Contains ("Damage Modifier: x", detail);
 		game.Run ("click closeButton");
 		Assert.DoesNotContain (GUI.drawn, c => c.kind == "Window");
+		Assert.DoesNotContain ("Texture \"limbCollectionTextures8\"", shown);
+		// A won level's limb is drawn there: Level 1's is slot 8.
+		var won = Battle.StartLevel (1, out _);
+		Battle.Enemy.StartCoroutine (Battle.Enemy.TakeDamage (50));
+		Assert.Contains ("Texture \"limbCollectionTextures8\"", won.Run ("wait 15", "tap 10 10", "wait 3", "click collectionButton"));
 	}
 
 	[Fact]

@@ -62,8 +62,7 @@ public class TutorialTests
 	public void LeavingTheLessonByThePauseMenuGoesToTheStartScreen ()
 	{
 		var game = StartTutorial ();
-		game.Run ("tap -3 0", "wait 1", "tap -3 0");
-		Player.Broadcast ("OnApplicationPause", true);
+		game.Run ("tap -3 0", "wait 1", "tap -3 0", "pause");
 		Assert.Contains ("scene: StartScreen", game.Run ("press Pause_Icon", "click menuButton"));
 		string recorded = System.IO.File.ReadAllText (System.IO.Path.Combine (Player.DataPath, "mixpanel.log"));
 		Assert.Contains ("\"event\":\"Paused Tutorial\"", recorded);

@@ -105,7 +105,7 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		/// <summary>Every clip started, by Play or PlayOneShot, for the host to print.</summary>
+		/// <summary>Every clip started, by Play or PlayOneShot, for the host to print; marked where the source is muted.</summary>
 		public static readonly List<string> started = new List<string> ();
 
 		float endsAt;
@@ -120,13 +120,15 @@ namespace UnityEngine
 		{
 			if (clip == null) return;
 			endsAt = Time.realtimeSinceStartup + clip.length;
-			started.Add (name + ": " + clip.name);
+			Started (clip);
 		}
 
 		public void PlayOneShot (AudioClip clip)
 		{
-			if (clip != null) started.Add (name + ": " + clip.name);
+			if (clip != null) Started (clip);
 		}
+
+		void Started (AudioClip clip) { started.Add (name + ": " + clip.name + (mute ? " (muted)" : "")); }
 
 		public void PlayOneShot (AudioClip clip, float volumeScale) { PlayOneShot (clip); }
 	}

@@ -43,7 +43,7 @@ namespace UnityEngine
 			public Rect rect;
 			internal int window;
 
-			public override string ToString () { return kind + " " + style + (string.IsNullOrWhiteSpace (text) ? "" : " \"" + text.Replace ("\n", " ") + "\""); }
+			public override string ToString () { return kind + (style.Length == 0 ? "" : " " + style) + (string.IsNullOrWhiteSpace (text) ? "" : " \"" + text.Replace ("\n", " ") + "\""); }
 		}
 
 		public delegate void WindowFunction (int id);
