@@ -79,8 +79,7 @@ public class AnalyticsTests
 	public void WinningAStoryLevelSendsGameplayWonAndItsBossCompleted ()
 	{
 		var game = StartLevel (1, out _);
-		Enemy.StartCoroutine (Enemy.TakeDamage (50));
-		game.Run ("wait 15", "tap 10 10", "wait 3");
+		Win (game);
 		Assert.Equal ("Won", (string)Last ("Gameplay") ["winlose"]);
 		Assert.NotNull (Last ("Boss1Completed"));
 	}

@@ -18,6 +18,14 @@ static class Battle
 
 	public static EnemyBehavior Enemy { get { return GameObject.FindGameObjectWithTag ("Enemy").GetComponent<EnemyBehavior> (); } }
 
+	/// <summary>Kills the enemy and plays the story level's win through: the reward limb waits for a tap, then the
+	/// win window opens.</summary>
+	public static string Win (Game game)
+	{
+		Enemy.StartCoroutine (Enemy.TakeDamage ((int)Enemy.maxHealth));
+		return game.Run ("wait 15", "tap 10 10", "wait 3");
+	}
+
 	/// <summary>The cell's colour; Dead stands for an empty cell, which the swipes below never match.</summary>
 	public static StaticVariables.BlockColor Colour (int x, int y)
 	{

@@ -50,8 +50,7 @@ public class MenuTests
 	public void BeatingTheBossLeadsToTheEndGameCredits ()
 	{
 		var game = Battle.StartLevel (9, out _);
-		Battle.Enemy.StartCoroutine (Battle.Enemy.TakeDamage (250));
-		Assert.Contains ("Button creditsButton", game.Run ("wait 15", "tap 10 10", "wait 3"));
+		Assert.Contains ("Button creditsButton", Battle.Win (game));
 		Assert.Contains ("scene: CreditsScreen", game.Run ("click creditsButton"));
 		Assert.Contains ("Background shows wonBackgroundTextures0", game.Run ("wait 5"));
 	}
@@ -62,16 +61,16 @@ public class MenuTests
 		var game = Play.Start ();
 		string shown = game.Run ("click startButton", "click collectionButton");
 		Assert.Contains ("Label textfield \"Body Shop\"", shown);
+		Assert.DoesNotContain ("Texture \"limbCollectionTextures8\"", shown);
 		string detail = game.Run ("click comboTextBox 2");
 		Assert.Contains ("Window window", detail);
 		Assert.Contains ("Damage Modifier: x", detail);
 		game.Run ("click closeButton");
 		Assert.DoesNotContain (GUI.drawn, c => c.kind == "Window");
-		Assert.DoesNotContain ("Texture \"limbCollectionTextures8\"", shown);
 		// A won level's limb is drawn there: Level 1's is slot 8.
 		var won = Battle.StartLevel (1, out _);
-		Battle.Enemy.StartCoroutine (Battle.Enemy.TakeDamage (50));
-		Assert.Contains ("Texture \"limbCollectionTextures8\"", won.Run ("wait 15", "tap 10 10", "wait 3", "click collectionButton"));
+		Battle.Win (won);
+		Assert.Contains ("Texture \"limbCollectionTextures8\"", won.Run ("click collectionButton"));
 	}
 
 	[Fact]
