@@ -101,6 +101,8 @@ public class TutSwipeEvent : SwipeEvent
 		
 		if (validMove)
 		{
+			GamePlayScript.numTotalSwaps++;
+			GlobalQueue.Enqueue(new CheckForResultOfSwapEvent(), GlobalQueue.gameLogicQueue);
 			GlobalQueue.Enqueue(new SoundEvent("BlockSwapFX"), GlobalQueue.soundQueue);
 			// The tutorial board only lowers the enemy counter, and only once enemyAvailable is
 			// set; no spawns or lose check.

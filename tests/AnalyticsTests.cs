@@ -16,7 +16,7 @@ public class AnalyticsTests
 
 	static double Number (JsonData j) { return double.Parse (j.ToJson (), System.Globalization.CultureInfo.InvariantCulture); }
 
-	static JsonData Last (string name)
+	internal static JsonData Last (string name)
 	{
 		return Recorded ().Last (e => e.Keys.Contains ("event") && (string)e ["event"] == name) ["properties"];
 	}

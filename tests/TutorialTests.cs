@@ -43,6 +43,9 @@ public class TutorialTests
 		Assert.Contains ("Text: Try swiping that block to the right.", shown);
 		Assert.Contains ("Window winScreen", shown);
 		Assert.Contains ("\"event\":\"Tutorial complete\"", System.IO.File.ReadAllText (System.IO.Path.Combine (Player.DataPath, "mixpanel.log")));
+		var gameplay = AnalyticsTests.Last ("Gameplay");
+		Assert.True ((int)gameplay ["totalSwaps"] > 0);
+		Assert.True ((int)gameplay ["totalSwapMatch"] > 0);
 	}
 
 	[Fact]
