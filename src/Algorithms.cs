@@ -55,11 +55,9 @@ public class Algorithms : MonoBehaviour {
 			{
 				// Each a2 item consumes at most one a1 item, so duplicates need matching
 				// duplicates.
-				if (a1[j] == a2[i])
+				if (!isIncluded[j] && a1[j] == a2[i])
 				{
 					isIncluded[j] = true;
-					a2[i] = StaticVariables.LimbType.None;
-					a1[j] = StaticVariables.LimbType.None;
 					break;
 				}
 			}

@@ -22,11 +22,11 @@ public class AttackWarningBehavior : MonoBehaviour {
 		artHolder = GameObject.FindGameObjectWithTag ("GameController")
 						.GetComponent<ArtHolder>();
 
-		// Retries the lookup until EnemyBehavior exists; the counter only triggers a log message
-		// and never ends the loop.
+		// Retries the lookup until EnemyBehavior exists or the counter runs out; then Update keeps
+		// looking, once a frame.
 		int counter = 10;
-		while (enemy.GetComponent<EnemyBehavior>() == null) {
-			if(counter < 0)
+		while (enemy.GetComponent<EnemyBehavior>() == null && counter >= 0) {
+			if(counter == 0)
 				Debug.Log ("AttackWarningBehavior timed out: enemy.EnemyBehavior == null");
 			enemy = GameObject.FindGameObjectWithTag ("Enemy");
 			counter--;
@@ -49,6 +49,11 @@ public class AttackWarningBehavior : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		if (enemyBehavior == null) {
+			enemyBehavior = GameObject.FindGameObjectWithTag ("Enemy").GetComponent<EnemyBehavior> ();
+			if (enemyBehavior == null)
+				return;
+		}
 		bool attackCountIsOne = enemyBehavior.attackCounter == 1;
 		// The floating motion starts once, one second after Start.
 		if (Time.time - timer > 1 && !startAnim) {

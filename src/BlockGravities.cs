@@ -31,8 +31,8 @@ public class BlockGravities : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only one gravity pass runs at a time, guarded by GravityEvent.isGravityOn, and it waits for
-	/// match clearing to finish first.
+	/// Only one gravity pass runs at a time, guarded by GravityEvent.isGravityOn; it waits for
+	/// match clearing and any pass that started while it waited to finish first.
 	/// </summary>
 	IEnumerator  DownwardGravityEventCoroutine() {
 
@@ -40,7 +40,7 @@ public class BlockGravities : MonoBehaviour {
 			yield break ;
 		}
 
-		while ( GameLogicEvent.isClearingMatches == true ) {
+		while ( GameLogicEvent.isClearingMatches == true || GravityEvent.isGravityOn ) {
 			yield return null;
 		}
 
@@ -84,7 +84,7 @@ public class BlockGravities : MonoBehaviour {
 
 		// Speed grows by accel each frame up to maxSpeed, so blocks fall with acceleration that is
 		// capped.
-		sp += accel * GamePlayGUIPlacement.blockScale;
+		sp += accel;
 
 		if ( sp > maxSp ) {
 			sp = maxSp;
@@ -123,7 +123,7 @@ public class BlockGravities : MonoBehaviour {
             yield break;
         }
 
-        while ( SpawnBlockAbstract.isSpawning == true ) {
+        while ( SpawnBlockAbstract.isSpawning == true || GravityEvent.isGravityOn ) {
             yield return null;
         }
 

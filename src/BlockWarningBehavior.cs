@@ -4,15 +4,13 @@ using System.Collections;
 public class BlockWarningBehavior : MonoBehaviour {
     public float endTransparency;
 
-    static Vector4 startColor;
-    static Vector4 endColor;
+    Vector4 startColor;
+    Vector4 endColor;
 
     public float lerpSpeed;
 
 	// Use this for initialization
 	void Start () {
-        // The colours are static, so the last warning to start sets endTransparency for all
-        // instances.
         startColor = new Vector4(1, 0, 0, 1);
         endColor = new Vector4(1, 0, 0, endTransparency);
 

@@ -350,8 +350,8 @@ public partial class BoardBehavior : MonoBehaviour
         {
             Destroy(topLevelBlock);
         }
-        // Add a new Regular block component
-        b.AddComponent<Regular>();
+        // Add a new Regular block component; the destroyed one is still found until the frame ends
+        TopLevelBlock tlb = b.AddComponent<Regular>();
 
         // World position is the grid index scaled by block size plus a fixed offset. For example,
         // x = 2 with blockScale 1 gives 2 + 1.325 = 3.325.
@@ -360,7 +360,6 @@ public partial class BoardBehavior : MonoBehaviour
         b.GetComponent<Renderer>().material.shader = Shader.Find("Decal");
         b.GetComponent<Renderer>().material.SetColor("_Color", Algorithms.ReturnColorFor(color));
 
-        TopLevelBlock tlb = b.GetComponent<TopLevelBlock>();
         tlb.parent = this.gameObject;
         tlb.name = "Block[X:" + x + ",Y:" + y + "]ID:" + color;
         tlb.col = color;

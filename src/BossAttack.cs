@@ -216,9 +216,7 @@ public class BossAttack : EnemyAttackBehavior
             else
             {
                 StartCoroutine(DeadifyBlock(t.gameObject));
-                // This effect position is not multiplied by blockScale, unlike the regular
-                // attack's positions.
-                Vector3 effectPos = new Vector3(posn.x + BoardBehavior.blockXOffset, posn.y + BoardBehavior.blockYOffset, -4.5f);
+                Vector3 effectPos = new Vector3(posn.x * GamePlayGUIPlacement.blockScale + BoardBehavior.blockXOffset, posn.y * GamePlayGUIPlacement.blockScale + BoardBehavior.blockYOffset, -4.5f);
                 StartCoroutine(MyPoolManager.PlayBlockEffect(effectPos, "enemyAttackEffect"));
             }
         }
@@ -302,11 +300,10 @@ public class BossAttack : EnemyAttackBehavior
 
         Vector2 blockPosn = block.GetComponent<TopLevelBlock>().boardPosn;
         Vector3 blockTransPosn = block.transform.position;
-        // The shake limits are measured from this attack object's transform, not from the block's.
-        float startX = transform.position.x;
-        float startY = transform.position.y;
+        float startX = blockTransPosn.x;
+        float startY = blockTransPosn.y;
 
-        float startZ = transform.position.z;
+        float startZ = blockTransPosn.z;
         float clippingFactor = .2f;
         float intensity = .05f;
 
@@ -325,9 +322,9 @@ public class BossAttack : EnemyAttackBehavior
                 yield break;
             }
 
-            float currX = transform.position.x;
-            float currY = transform.position.y;
-            float currZ = transform.position.z;
+            float currX = block.transform.position.x;
+            float currY = block.transform.position.y;
+            float currZ = block.transform.position.z;
 
             if (newX + currX > startX + clippingFactor)
             {

@@ -26,9 +26,7 @@ public class ClearColumnAttack : EnemyAttackBehavior
                 posn = Random.Range(0, boardBehavior.boardWidth);
                 for (int i = 0; i < boardBehavior.boardHeight; i++)
                 {
-                    // The first index is the column, so this reads mainBoard[row, column], the
-                    // reverse of the order used when positions are added below.
-                    if (boardBehavior.mainBoard[i, posn] != null)
+                    if (boardBehavior.mainBoard[posn, i] != null)
                     {
                         found = true;
                         break;

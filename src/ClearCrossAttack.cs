@@ -24,9 +24,7 @@ public class ClearCrossAttack : EnemyAttackBehavior
                 colPosn = Random.Range(0, boardBehavior.boardWidth);
                 for (int i = 0; i < boardBehavior.boardHeight; i++)
                 {
-                    // Index order here is [row, column], the reverse of the [x, y] order used
-                    // elsewhere.
-                    if (boardBehavior.mainBoard[i, colPosn] != null)
+                    if (boardBehavior.mainBoard[colPosn, i] != null)
                     {
                         found = true;
                         break;

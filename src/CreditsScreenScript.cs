@@ -40,16 +40,15 @@ public class CreditsScreenScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start() {
-		string[] regularCreditsNames = creditsTextFile.text.Split('\n');
+		string[] regularCreditsNames = creditsTextFile.text.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		foreach(string aCreditEntry in regularCreditsNames){
-			// Each line must hold a tab; a line without one, including a trailing empty line,
-			// leaves only [0] and throws on the Positions lookup.
+			// A line without a tab is a name with no positions.
 			string[] oneCreditEntry = aCreditEntry.Split('\t'); // [0] = Name [1] = Positions
 
 			GameObject tmpObj = (GameObject)Instantiate(individualCreditPrefab);
 			tmpObj.transform.Find("Name").gameObject.GetComponent<Text>().text = oneCreditEntry[0];
-			tmpObj.transform.Find("Positions").gameObject.GetComponent<Text>().text = oneCreditEntry[1];
+			tmpObj.transform.Find("Positions").gameObject.GetComponent<Text>().text = oneCreditEntry.Length > 1 ? oneCreditEntry[1] : "";
 			tmpObj.transform.SetParent(individualCreditsPanel.transform, false);
 		}
 
@@ -99,14 +98,10 @@ public class CreditsScreenScript : MonoBehaviour {
 		StartCoroutine(RegularCredits());
 		
 		// When the player has beat all the levels in the game currently (10 levels at this point)
-		// Play some scrolling credits over the winner photos
+		// Play some scrolling credits over the winner photos, faded in from the default texture
+		background.texture = backgroundTexture;
 		if (StaticVariables.levelsUnlocked [9]) {
-			// The fade loop sets the background texture itself, so the default texture is only
-			// assigned when this branch is skipped.
 			StartCoroutine(EndGameCredits());
-		}
-		else{
-			background.texture = backgroundTexture;
 		}
 	}
 	
@@ -189,8 +184,7 @@ public class CreditsScreenScript : MonoBehaviour {
 	public IEnumerator EndGameCredits()
 	{
 		int i = 0;
-		// Plays once through the textures; with an empty array nothing happens and the background
-		// texture stays unset.
+		// Plays once through the textures; with an empty array the default background stays.
 		while(i <= wonBackgroundTextures.Length - 1)
 		{
 			// Ymm.. FADE OUT THEN FADE IN THE NEW BACKGROUND TEXTURE

@@ -19,9 +19,8 @@ public class EnumSet {
 		
 		public static int GetRandomLow()
 		{
-			// Random.Range with ints excludes the upper bound, so this yields 1 to 11 and never
-			// Head5.
-			return Random.Range(1, Head5);
+			// Random.Range with ints excludes the upper bound, so this yields 1 to 12.
+			return Random.Range(1, Head5 + 1);
 		}	
 	};
 	
@@ -49,9 +48,8 @@ public class EnumSet {
 		
 		public static int GetRandomHigh()
 		{
-			// With integer bounds Random.Range(999, 990) returns values in 991 to 999, so
-			// TwoHeaded2 is never returned.
-			return Random.Range(Spider, TwoHeaded2);
+			// Random.Range with ints excludes the upper bound, so this yields 990 to 999.
+			return Random.Range(TwoHeaded2, Spider + 1);
 		}
 	}
 }

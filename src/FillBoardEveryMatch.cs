@@ -70,15 +70,14 @@ public class FillBoardEveryMatch : SpawnBlockAbstract
             }
         }
 
-        // Random.Range with ints excludes the upper bound, so the last spawned block is never
-        // picked; with one empty cell the range is (0, 0) and gives 0.
+        // Random.Range with ints excludes the upper bound, so any spawned block can be picked.
         int powerupBlock = -1;
         if (Powerup.PowerupExistsInList())
         {
             if (blocksSpawnedTotal == 0)
                 powerupBlock = 0;
             else
-                powerupBlock = Random.Range(0, blocksSpawnedTotal - 1);
+                powerupBlock = Random.Range(0, blocksSpawnedTotal);
         }
 
         int blockNumber = 0;

@@ -2,7 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Refills empty cells after a swap, limited to the spawnCount budget.
+/// Refills empty cells after a swap, limited to the spawnCount budget: the blocks cleared and not
+/// yet refilled.
 /// </summary>
 public class FillBoardEverySwap : SpawnBlockAbstract
 {
@@ -47,6 +48,7 @@ public class FillBoardEverySwap : SpawnBlockAbstract
             buildArray[i] = 0;
 
         blocksSpawnedTotal = 0;
+        spawnCount = blockClearedCount;
 
         for (int i = 0; i < _boardBehavior.boardWidth; i++)
         {
@@ -68,6 +70,7 @@ public class FillBoardEverySwap : SpawnBlockAbstract
         }
 
         oldBlockClearedCount = spawnCount;
+        blockClearedCount = spawnCount;
 
         int powerupBlock = -1;
         // The exclusive upper bound covers every spawned block; with zero spawned it gives 0,

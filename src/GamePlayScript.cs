@@ -252,14 +252,14 @@ public class GamePlayScript : MonoBehaviour {
 					int result = currentLevels.IndexOf(StaticVariables.currentCustomLevel);
 					// Beating the last custom level of its group, in sorted order, unlocks the
 					// main level that follows the group's appearsBefore level. Any other position
-					// unlocks the entry after it in customLevels list order.
+					// unlocks the next level of the group.
 					if (result == currentLevels.Count-1) {
 						StaticVariables.levelsUnlocked[(int)StaticVariables.currentCustomLevel.appearsBefore+1] = true;
 						nextLevel = (LevelSelectionScript.Levels)(int)StaticVariables.currentCustomLevel.appearsBefore+1;
 					} else {
-						StaticVariables.customLevels[StaticVariables.customLevels.IndexOf(StaticVariables.currentCustomLevel)+1].isLevelUnlocked = true;
+						currentLevels[result+1].isLevelUnlocked = true;
 						nextLevel = LevelSelectionScript.Levels.Custom;
-						nextCustomLevel = StaticVariables.customLevels[StaticVariables.customLevels.IndexOf(StaticVariables.currentCustomLevel)+1];
+						nextCustomLevel = currentLevels[result+1];
 					}
 				} else {
 					List<CustomLevelData> nextLevels = StaticVariables.customLevels.FindAll(x => (int)x.appearsBefore == (int)StaticVariables.currentLevel);

@@ -14,12 +14,13 @@ public class LakAnimationEvent : AnimationEvent {
     public LakAnimationEvent(string animation) {
         _lak = GameObject.Find("LAK");
         _animator = _lak.GetComponent<Animator>();
+        _lakBehavior = _lak.GetComponent<LakBehavior>();
         _animation = animation;
     }
 
     public override void Run() {
         isPlayingLakAnimation = true;
-        // Only "ClearMatch" is handled; any other name just sets the playing flag.
+        // Only "ClearMatch" is handled; any other name plays nothing.
         switch (_animation) {
             case "ClearMatch":
                 //List of Lak animations : Surpise, Hmm1/2, MiddleFingerElbow, Laugh
@@ -43,10 +44,11 @@ public class LakAnimationEvent : AnimationEvent {
                         i--;
                     }
                 }
-                
+                _lakBehavior.StartCoroutine(_lakBehavior.PlayLakAnimation(LakBehavior.Description(anim)));
 
                 break;
         }
+        isPlayingLakAnimation = false;
     }
 
 }

@@ -340,8 +340,9 @@
              // If the appearsBefore values are the same, compare by placementWithinSection
              if (x.placementWithinSection < y.placementWithinSection)
                  return -1;
-             else
+             else if (x.placementWithinSection > y.placementWithinSection)
                  return 1;
+             return 0;
          });
  
          // The numbering depends on the sort above, because sections must be contiguous. For
@@ -413,8 +414,9 @@
             // If the appearsBefore values are the same, compare by placementWithinSection
             if (x.placementWithinSection < y.placementWithinSection)
                 return -1;
-            else
+            else if (x.placementWithinSection > y.placementWithinSection)
                 return 1;
+            return 0;
         });
     }
  }

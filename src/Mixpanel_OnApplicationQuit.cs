@@ -36,9 +36,12 @@ public class Mixpanel_OnApplicationQuit : MonoBehaviour {
     }
 
     /// <summary>
-    /// Same payload as on quit, sent under a separate event name.
+    /// Same payload as on quit, sent under a separate event name when the app pauses, not when it
+    /// resumes.
     /// </summary>
-    private void OnApplicationPause() {
+    private void OnApplicationPause(bool paused) {
+        if (!paused)
+            return;
         totalSessionLength = Time.realtimeSinceStartup;
         string eventName = "Paused Limbs";
         Dictionary<string, object> properties = new Dictionary<string, object>

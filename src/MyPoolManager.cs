@@ -199,6 +199,10 @@ public class MyPoolManager : MonoBehaviour {
 			newEAE.transform.localPosition = new Vector3(enemyAttackEffectPos.x, enemyAttackEffectPos.y, -4.5f);
 			newEAE.Stop(true);
 			enemyAttackEffectList.Add(newEAE);
+
+			var newETE = Instantiate(_enemyTargetEffect, new Vector3(0, 0, 0), Quaternion.identity) as ParticleSystem;
+			newETE.Stop(true);
+			enemyTargetEffectList.Add(newETE);
 		}
 		
 		for (int j = 0; j < artHolder.damageArray.Length; j++) {

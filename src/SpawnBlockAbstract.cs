@@ -134,9 +134,9 @@ public abstract class SpawnBlockAbstract : MonoBehaviour
             StartCoroutine(_boardBehavior.StopLoseConditionCheck());
             updateLimbBar = true;
             GlobalQueue.Enqueue(new SpawnEvent(), GlobalQueue.matchSpawnQueue);
-            // Reset of the counter: with 30 needed and 32 cleared, 30 % 32 leaves 30, and with
-            // exactly 30 it leaves 0. Zero cleared with a zero goal would divide by zero here.
-            blockClearedCount = (int)numBlocksClearedNeeded % blockClearedCount;
+            // Reset of the counter: with 30 needed and 32 cleared, 32 % 30 leaves 2, and with
+            // exactly 30 it leaves 0. A zero goal would divide by zero here.
+            blockClearedCount = blockClearedCount % (int)numBlocksClearedNeeded;
         }
 
         if (updateLimbBar)
@@ -212,15 +212,12 @@ public abstract class SpawnBlockAbstract : MonoBehaviour
         if (!Tutorial.limbBarInPlay)
             yield break;
 
-        double startScale = guiLimbCount.transform.FindChild("LimbCountFillParent").localScale.y;
-
-
-
-        // The flag is checked only after the delay, so a call that comes in while another is
-        // moving is dropped and does not queue its target.
-        if (isMovingLimbBar)
-            yield break;
+        // A call that comes in while another is moving waits for it, then moves on from there.
+        while (isMovingLimbBar)
+            yield return null;
         isMovingLimbBar = true;
+
+        double startScale = guiLimbCount.transform.FindChild("LimbCountFillParent").localScale.y;
 
 
         double newScale;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Adds at most one block per column, at the top row, for each column whose top cell is empty,
-/// while the spawnCount budget lasts.
+/// while the spawnCount budget lasts: the blocks cleared and not yet refilled.
 /// </summary>
 public class SpawnEverySwap : SpawnBlockAbstract
 {
@@ -54,6 +54,7 @@ public class SpawnEverySwap : SpawnBlockAbstract
         }
 
         // Records the budget left before this round of spawning uses any of it.
+        spawnCount = blockClearedCount;
         oldBlockClearedCount = spawnCount;
 
         int powerupBlock = -1;
@@ -62,7 +63,7 @@ public class SpawnEverySwap : SpawnBlockAbstract
             if (blocksSpawnedTotal == 0)
                 powerupBlock = 0;
             else
-                powerupBlock = Random.Range(0, blocksSpawnedTotal - 1);
+                powerupBlock = Random.Range(0, blocksSpawnedTotal);
         }
 
         int blockNumber = 0;
@@ -98,6 +99,7 @@ public class SpawnEverySwap : SpawnBlockAbstract
             yield return new WaitForSeconds(0.05f);
         }
 
+        blockClearedCount = spawnCount;
         StartLimbBarRoutine();
         SpawnBlockAbstract.isSpawning = false;
         GlobalQueue.Enqueue(new DownwardGravityEvent(), GlobalQueue.gravityQueue);

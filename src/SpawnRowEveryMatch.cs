@@ -74,7 +74,7 @@ public class SpawnRowEveryMatch : SpawnBlockAbstract
             if (blocksSpawnedTotal == 0)
                 powerupBlock = 0;
             else
-                powerupBlock = Random.Range(0, blocksSpawnedTotal - 1);
+                powerupBlock = Random.Range(0, blocksSpawnedTotal);
         }
 
         int blockNumber = 0;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Spawns a top row once every spawnEveryXSwaps swaps, up to the static spawnsAvailable limit
-/// shared by all instances.
+/// shared by all instances and set again when a level starts.
 /// </summary>
 public class SpawnRowEveryXSwaps : SpawnBlockAbstract
 {
@@ -15,6 +15,7 @@ public class SpawnRowEveryXSwaps : SpawnBlockAbstract
     {
         base.Start();
         counter = spawnEveryXSwaps;
+        spawnsAvailable = 10;
 
         limitedNumBlocks = true;
 
@@ -43,7 +44,7 @@ public class SpawnRowEveryXSwaps : SpawnBlockAbstract
 
 
             spawnsAvailable--;
-            // Stays at -1 once the limit is used up, so no further rows spawn.
+            // Stays at -1 once the limit is used up, so no further rows spawn until the next level.
             if (spawnsAvailable < 0)
             {
                 spawnsAvailable = -1;

@@ -101,7 +101,7 @@ public class StaticVariables : MonoBehaviour
         public override int GetHashCode()
         {
             return (this.comboIconIndex.GetHashCode()) + (this.comboName.GetHashCode()) +
-                (this.comboDesc.GetHashCode()) + (this.comboPointMod.GetHashCode()) + (this.comboLimbs.GetHashCode());
+                (this.comboDesc.GetHashCode()) + (this.comboPointMod.GetHashCode()) + (this.comboLimbs.Count.GetHashCode());
         }
     }
 
@@ -298,9 +298,12 @@ public class StaticVariables : MonoBehaviour
         {
 			Environment.SetEnvironmentVariable("MONO_REFLECTION_SERIALIZER","yes");
 			Stream stream = File.Open(Application.persistentDataPath + "/PlayerData.bin", FileMode.Open);
-       		BinaryFormatter bFormatter = new BinaryFormatter();
-       		saved = bFormatter.Deserialize(stream) as SaveData;
-       		stream.Close();
+			try {
+       			BinaryFormatter bFormatter = new BinaryFormatter();
+       			saved = bFormatter.Deserialize(stream) as SaveData;
+			} finally {
+       			stream.Close();
+			}
 		}
 
 		LevelScriptableObject levels = (LevelScriptableObject)Resources.Load<LevelScriptableObject>("CustomLevels/CustomLevels");

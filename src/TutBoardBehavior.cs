@@ -58,10 +58,12 @@ public class TutBoardBehavior : BoardBehavior
 	}
 	
 	/// <summary>
-	/// Unity calls this both when pausing and when resuming, so the event is sent on each.
+	/// Unity calls this both when pausing and when resuming; the event is sent on pausing.
 	/// </summary>
-	private void OnApplicationPause()
+	private void OnApplicationPause(bool paused)
 	{
+		if (!paused)
+			return;
 		string eventName = "Paused Tutorial";
 		Dictionary<string, object> properties = new Dictionary<string, object>();
 		properties.Add("Tutorial part progress", GetComponent<AfterFirstWinSequence>().Mixpanel_tutorialPartCompleted);
@@ -245,7 +247,7 @@ public class TutBoardBehavior : BoardBehavior
 		tlBlock.GetComponent<Renderer>().material.shader = Shader.Find("Decal");
 		tlBlock.GetComponent<Renderer>().material.SetColor("_Color", Algorithms.ReturnColorFor(color));
 		
-		TopLevelBlock tlBlockScript = tlBlock.GetComponent<TopLevelBlock>();
+		TopLevelBlock tlBlockScript = blockBehavior;
 		tlBlockScript.parent = this.gameObject;
 		tlBlockScript.name = "Block[X:" + x + ",Y:" + y + "]ID:" + color;
 		tlBlockScript.col = color;

@@ -50,7 +50,7 @@ public class TutSwipeManager : SwipeManager
 					float horDis = (new Vector3(0, t.position.x, 0) - new Vector3(0, startPos.x, 0)).magnitude;
 
 					validSwipe = false;
-					if (verticalDis > minSwipeDist || horDis > minSwipeDist)
+					if ((verticalDis > minSwipeDist || horDis > minSwipeDist) && TopLevelBlock.select != null)
 					{
 						validSwipe = true;
 						TopLevelBlock tlb = TopLevelBlock.select.gameObject.GetComponent<TopLevelBlock>();

@@ -386,7 +386,7 @@ public class Tutorial : AbstractLevel {
 
 		Debug.Log (spBubble.transform.position);
 		lak.transform.position = new Vector3(lakX, lakY, lakZ);
-		lak.transform.localScale.Scale(new Vector3(-1, 1, 1));
+		lak.transform.localScale = Vector3.Scale(lak.transform.localScale, new Vector3(-1, 1, 1));
 
 		subtitle.text = string.Empty;
 		subTitleText.text = string.Empty;
@@ -965,7 +965,7 @@ public class Tutorial : AbstractLevel {
 
 		// The starting lak position and lakRot are applied before this loop. The lines after it
 		// fix the final position and scale.
-		while (t <= 0f) {
+		while (t <= 1f) {
 			Vector3 newPos = Vector3.Lerp(startPos, endPos, t);
 			lak.transform.position = newPos;
 			t += 0.01f;
