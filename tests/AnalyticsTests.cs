@@ -91,6 +91,8 @@ public class AnalyticsTests
 		game.Run ("wait 2", "pause");
 		Assert.True (Number (Last ("Paused Limbs") ["Total session length"]) > 2);
 		Assert.StartsWith ("00:00:", (string)Last ("appClosed") ["playTime"]);
+		game.Run ("resume");
+		Assert.Single (Recorded (), e => e.Keys.Contains ("event") && (string)e ["event"] == "Paused Limbs");
 		game.Run ("quit");
 		Assert.True (Number (Last ("Quit Limbs") ["Total session length"]) > 2);
 	}

@@ -95,6 +95,30 @@ public class MatchTests
 		Assert.Equal (1, ((FillBoardEveryMatch)refill).count);
 		Assert.Equal (36, Board.CountBlocksOnBoard ());
 		Assert.Equal (0, refill.GetMatchCount ());
+		// Blocks cleared past the goal count towards the next refill.
+		refill.AddToMatchCount (21);
+		game.Run ("wait 4");
+		Assert.Equal (2, ((FillBoardEveryMatch)refill).count);
+		Assert.Equal (2, refill.GetMatchCount ());
+	}
+
+	[Fact]
+	public void TwoFallsAskedForDuringAClearMoveTheBlocksAsOneFallDoes ()
+	{
+		float Fall (int requests)
+		{
+			var game = StartLevel (1, out _);
+			Transform top = Board.mainBoard [0, 5];
+			Board.mainBoard [0, 0].gameObject.SetActive (false);
+			Board.mainBoard [0, 0] = null;
+			GameLogicEvent.isClearingMatches = true;
+			for (int i = 0; i < requests; i++) GlobalQueue.Enqueue (new DownwardGravityEvent (), GlobalQueue.gravityQueue);
+			game.Frames (3);
+			GameLogicEvent.isClearingMatches = false;
+			game.Frames (5);
+			return top.position.y;
+		}
+		Assert.Equal (Fall (1), Fall (2), 4);
 	}
 
 	[Theory]

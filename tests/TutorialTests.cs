@@ -84,5 +84,6 @@ public class TutorialTests
 		Assert.Equal (board, Host.Game.BoardText ());
 		Assert.Contains ("Text: Try matching 3 blocks of the same color.", game.Run ("swipe 0 5 right", "wait 2"));
 		Assert.NotEqual (board, Host.Game.BoardText ());
+		Assert.DoesNotContain (game.Log, line => line.StartsWith ("Exception:"));
 	}
 }
