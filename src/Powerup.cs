@@ -139,8 +139,8 @@ public abstract class Powerup : TopLevelBlock{
 		GameObject block = MyPoolManager.Spawn("cube");
 		Type powerup = GetFirstPowerup();
 
-		//add the powerup as a component
-		block.AddComponent(powerup);
+		//add the powerup as a component; a pooled cube's old one is still found until the frame ends
+		TopLevelBlock b = (TopLevelBlock)block.AddComponent(powerup);
 
 		block.transform.position = new Vector3( x + BoardBehavior.blockXOffset, y + BoardBehavior.blockYOffset , 0);
 
@@ -151,7 +151,6 @@ public abstract class Powerup : TopLevelBlock{
         block.GetComponent<Renderer>().material.shader = Shader.Find("Decal");
         block.GetComponent<Renderer>().material.SetColor("_Color", Algorithms.ReturnColorFor(color));
        
-        TopLevelBlock b = block.GetComponent<TopLevelBlock>();
         b.parent = TopLevelBlock.boardBehavior.gameObject;
         b.name = "Block[X:" + x + ",Y:" + y + "]ID:" + color;    
         b.col = color;
