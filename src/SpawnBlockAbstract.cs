@@ -219,7 +219,6 @@ public abstract class SpawnBlockAbstract : MonoBehaviour
 
         double startScale = guiLimbCount.transform.FindChild("LimbCountFillParent").localScale.y;
 
-
         double newScale;
         double t = 0.0;
         while (t < 1.0f)

@@ -299,10 +299,10 @@ public class StaticVariables : MonoBehaviour
 			Environment.SetEnvironmentVariable("MONO_REFLECTION_SERIALIZER","yes");
 			Stream stream = File.Open(Application.persistentDataPath + "/PlayerData.bin", FileMode.Open);
 			try {
-       			BinaryFormatter bFormatter = new BinaryFormatter();
-       			saved = bFormatter.Deserialize(stream) as SaveData;
+				BinaryFormatter bFormatter = new BinaryFormatter();
+				saved = bFormatter.Deserialize(stream) as SaveData;
 			} finally {
-       			stream.Close();
+				stream.Close();
 			}
 		}
 
