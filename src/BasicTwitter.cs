@@ -21,7 +21,7 @@ public class BasicTwitter: MonoBehaviour
 		
 	}
 
-	private void InitizlizTwitterButton(Rect windowRectReference)
+	private void InitializeTwitterButton(Rect windowRectReference)
 	{
 		Debug.Log( "Twitter Rect set: " + windowRectReference);
 		this.windowRectReference = windowRectReference;
