@@ -51,7 +51,7 @@ public abstract class SpawnBlockAbstract : MonoBehaviour
         levelPlayTime = 0.0f; // Always initialise!
 
         isMovingLimbBar = false;
-        oldBlockClearedCount = (float)0;
+        oldBlockClearedCount = 0;
         isSpawning = false;
         isMovingLimbBar = false;
         _boardBehavior = GameObject.FindGameObjectWithTag("GameController").GetComponent<BoardBehavior>();

@@ -306,7 +306,7 @@ public class StaticVariables : MonoBehaviour
 			}
 		}
 
-		LevelScriptableObject levels = (LevelScriptableObject)Resources.Load<LevelScriptableObject>("CustomLevels/CustomLevels");
+		LevelScriptableObject levels = Resources.Load<LevelScriptableObject>("CustomLevels/CustomLevels");
 		if(levels)
 		{
 			List<CustomLevelData> scriptLevels = levels.GetCustomLevelList();

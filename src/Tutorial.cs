@@ -133,7 +133,7 @@ public class Tutorial : AbstractLevel {
 		enemyString = "spiderBat";
 
 		// Setup the enemy's restrictions:
-		SpawnBlockAbstract blockSpawner = gameObject.AddComponent<SpawnNone>() as SpawnNone;
+		SpawnBlockAbstract blockSpawner = gameObject.AddComponent<SpawnNone>();
 		// SpawnNone with a limited block count keeps the board fixed for the scripted steps;
 		// sequence 6 replaces it.
 		blockSpawner.limitedNumBlocks = true;
@@ -1069,7 +1069,7 @@ public class Tutorial : AbstractLevel {
 
 		// Remove SpawnNone Script and Replace it with FillBoardEveryMatch script
 		Destroy (gameObject.GetComponent<SpawnBlockAbstract> ());
-		SpawnBlockAbstract blockSpawner = gameObject.AddComponent<FillBoardEveryMatch>() as FillBoardEveryMatch;
+		SpawnBlockAbstract blockSpawner = gameObject.AddComponent<FillBoardEveryMatch>();
 		blockSpawner.limitedNumBlocks = false;
 		// The refill spawner is set to a threshold of 7 cleared blocks.
 		blockSpawner.numBlocksClearedNeeded = 7f;
