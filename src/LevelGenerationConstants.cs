@@ -353,9 +353,9 @@ public class LevelGenerationConstants {
 		List<EnemyPrefab> listOfEnemyPrefab = new List<EnemyPrefab>();
 		bool addEnemy = false;
 
-		// The 12 must equal the row count of enemyScriptables and enemySpawnRestriction. A larger
-		// number throws at the array index, and a smaller one never offers the last rows.
-		for (int i = 0; i < 12; i++) {
+		// NUMBER_ENEMY_PREFAB must equal the row count of enemyScriptables and enemySpawnRestriction.
+		// A larger number throws at the array index, and a smaller one never offers the last rows.
+		for (int i = 0; i < (int)EnemyPrefab.NUMBER_ENEMY_PREFAB; i++) {
 			addEnemy = false;											// Reset addEnemy back to false for each instance
 
 			EnemyPrefabType prefabType = EnemyPrefabType.NormalEnemy;	// Reset this to NormalEnemy for each scriptables

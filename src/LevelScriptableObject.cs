@@ -83,9 +83,9 @@
  
          // Random.Range with int arguments excludes the upper bound, so difficulty is drawn from 0
          // to 2, and the boss and progression curves from 0 to 5.
-         eDifficulty = (StaticVariables.EnemyDifficulty)Random.Range(0, 3);
-         bossCurve = (StaticVariables.BossCurve)Random.Range(0, 6);
-         progCurve = (StaticVariables.ProgressionCurve)Random.Range(0, 6);
+         eDifficulty = (StaticVariables.EnemyDifficulty)Random.Range(0, (int)StaticVariables.EnemyDifficulty.NUMBER_ENEMY_DIFFICULTY);
+         bossCurve = (StaticVariables.BossCurve)Random.Range(0, (int)StaticVariables.BossCurve.NUMBER_BOSS_CURVES);
+         progCurve = (StaticVariables.ProgressionCurve)Random.Range(0, (int)StaticVariables.ProgressionCurve.NUMBER_PROGRESSION_CURVES);
  
          enemyPrefab = levelGenConstants.CalculateEnemyPrefab(progCurve, bossCurve);
          // Both tables are indexed by the EnemyPrefab value. Their rows must stay in the same
