@@ -170,24 +170,24 @@ public class MyPoolManager : MonoBehaviour {
 			newBCE.Stop(true);
 			blockClearEffectList.Add(newBCE);
 			
-			var newBCE_1 = Instantiate(_blockClearExplosionEffect, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-			newBCE_1.gameObject.transform.localEulerAngles = new Vector3(-90, 0, 0);
+			var newBCEE = Instantiate(_blockClearExplosionEffect, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+			newBCEE.gameObject.transform.localEulerAngles = new Vector3(-90, 0, 0);
 			
 			// The pooled copies start with emission off and only emit once Spawn calls Emit.
-			foreach(ParticleEmitter em in newBCE_1.GetComponentsInChildren<ParticleEmitter>()) {
+			foreach(ParticleEmitter em in newBCEE.GetComponentsInChildren<ParticleEmitter>()) {
 				em.emit = false;
 			}
 			
-			blockClearExplosionEffectList.Add(newBCE_1);
+			blockClearExplosionEffectList.Add(newBCEE);
 			
-			var newBCE_2 = Instantiate(_blockClearRefillEffect, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-			newBCE_2.gameObject.transform.localEulerAngles = new Vector3(0, 0, 0);
+			var newBCRE = Instantiate(_blockClearRefillEffect, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+			newBCRE.gameObject.transform.localEulerAngles = new Vector3(0, 0, 0);
 			
-			foreach(ParticleEmitter em in newBCE_2.GetComponentsInChildren<ParticleEmitter>()) {
+			foreach(ParticleEmitter em in newBCRE.GetComponentsInChildren<ParticleEmitter>()) {
 				em.emit = false;
 			}
 			
-			blockClearRefillEffectList.Add(newBCE_2);
+			blockClearRefillEffectList.Add(newBCRE);
 		}
 		for (int i = 0; i < 18; i++) 
 		{
@@ -299,67 +299,67 @@ public class MyPoolManager : MonoBehaviour {
 		case "cube":
 			// An empty pool throws ArgumentOutOfRangeException here; only deadBlock has a
 			// fallback.
-			var obj8 = cubeList[0];
-			obj8.SetActive(true);
-			obj8.GetComponent<Renderer>().enabled = true;
+			var cubeObj = cubeList[0];
+			cubeObj.SetActive(true);
+			cubeObj.GetComponent<Renderer>().enabled = true;
 			cubeList.RemoveAt(0);
-			return obj8;
+			return cubeObj;
 		case "arm":
-			var obj3 = armList[0];
+			var armObj = armList[0];
 			
-			obj3.SetActive(true);
-			foreach (Transform child in obj3.transform)
+			armObj.SetActive(true);
+			foreach (Transform child in armObj.transform)
 			{
 				// Every child of a limb needs a LimbThrowingPieceBehavior, or this throws.
 				child.GetComponent<LimbThrowingPieceBehavior>().Push();
 			}
 			armList.RemoveAt(0);
-			return obj3;
+			return armObj;
 		case "leg":
-			var obj4 = legList[0];
-			obj4.SetActive(true);
+			var legObj = legList[0];
+			legObj.SetActive(true);
 			
-			foreach (Transform child in obj4.transform)
+			foreach (Transform child in legObj.transform)
 			{
 				child.GetComponent<LimbThrowingPieceBehavior>().Push();
 			}
 			
 			legList.RemoveAt(0);
-			return obj4;
+			return legObj;
 		case "torso":
-			var obj5 = torsoList[0];
-			obj5.SetActive(true);
+			var torsoObj = torsoList[0];
+			torsoObj.SetActive(true);
 			
-			foreach (Transform child in obj5.transform)
+			foreach (Transform child in torsoObj.transform)
 			{
 				child.GetComponent<LimbThrowingPieceBehavior>().Push();
 			}
 			
 			torsoList.RemoveAt(0);
-			return obj5;
+			return torsoObj;
 		case "deadBlock":
 			try {
-				var obj6 = deadBlockList[0];		
-				obj6.SetActive(true);
+				var deadBlockObj = deadBlockList[0];		
+				deadBlockObj.SetActive(true);
 				deadBlockList.RemoveAt(0);
-				return obj6;
+				return deadBlockObj;
 			} catch (ArgumentOutOfRangeException)
 			{
 				// When the pool is empty a new copy is made from the scene's PoolManager object;
 				// it joins the pool once it is despawned.
-				var obj6 = Instantiate(GameObject.Find ("PoolManager").GetComponent<MyPoolManager>().deadBlock, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-				return obj6;
+				var deadBlockObj = Instantiate(GameObject.Find ("PoolManager").GetComponent<MyPoolManager>().deadBlock, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+				return deadBlockObj;
 			}
 		default:
 		{
-			var objH = headList[0];
-			objH.SetActive(true);
-			foreach (Transform child in objH.transform)
+			var headObj = headList[0];
+			headObj.SetActive(true);
+			foreach (Transform child in headObj.transform)
 			{
 				child.GetComponent<LimbThrowingPieceBehavior>().Push();
 			}
 			headList.RemoveAt(0);
-			return objH;
+			return headObj;
 		}
 		}
 	}
@@ -379,20 +379,20 @@ public class MyPoolManager : MonoBehaviour {
 			if (index > (damageTextList.Count - 1)) {
 				index = damageTextList.Count - 1;
 			}
-			var obj = damageTextList[index][0];
-			obj.SetActive(true);
+			var damageTextObj = damageTextList[index][0];
+			damageTextObj.SetActive(true);
 			damageTextList[index].RemoveAt(0);
-			return obj;
+			return damageTextObj;
 		case "comboText":
 			index = Mathf.RoundToInt(num * 2.0f);
 			if (index > (comboTextList.Count - 1)) {
 				index = comboTextList.Count - 1;
 			}
 
-			var obj1 = comboTextList[index][0];
-			obj1.SetActive(true);
+			var comboTextObj = comboTextList[index][0];
+			comboTextObj.SetActive(true);
 			comboTextList[index].RemoveAt(0);
-			return obj1;
+			return comboTextObj;
 		default:
 			// Thrown for any name other than damageText and comboText.
 			throw new Exception("Incorrect string or float entered to Spawn");
